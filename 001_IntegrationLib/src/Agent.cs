@@ -149,8 +149,14 @@ namespace IntegrationLib
             _isActive = true;
             Task.Run(() =>
             {
-                StartTransfer();
-                _isActive = false;
+                try
+                {
+                    StartTransfer();
+                }
+                finally
+                {
+                    _isActive = false;
+                }
             });
 
             Helper.AddLogger.Info("Timer Start");

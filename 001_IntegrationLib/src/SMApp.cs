@@ -22,7 +22,7 @@ namespace IntegrationLib
         public string App_Name { get; set; }
 
         /// <summary>
-        /// A plain int here, not the Helper.Status enum used by SMFirm and SMSanalMagaza.
+        /// A plain int here, not the Helper.AktifPasif enum used by SMFirm and SMSanalMagaza.
         /// </summary>
         public Int32 Status { get; set; }
 

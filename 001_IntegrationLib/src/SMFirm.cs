@@ -10,7 +10,7 @@ namespace IntegrationLib
         public int Id { get; set; }
         public string Name { get; set; }
         public string Title { get; set; }
-        public Helper.Status Status { get; set; }
+        public Helper.AktifPasif Status { get; set; }
         /// <summary>
         /// Int16 fields: values above 32767 do not fit and need a cast to assign.
         /// </summary>

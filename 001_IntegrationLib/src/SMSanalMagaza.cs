@@ -20,6 +20,6 @@ namespace IntegrationLib
         public string SanalMagazaAciklamasi { get; set; }
         public string SanalMagazaUrl { get; set; }
 
-        public Helper.Status Status { get; set; }
+        public Helper.AktifPasif Status { get; set; }
     }
 }

@@ -83,6 +83,7 @@ namespace SMIntegrationPackage
             GetLogoPaymentSettings();
             GetLogoItemSettings();
             GetLogoVirmanSettings();
+            loadEvent = false;
         }
 
         /// <summary>
@@ -124,7 +125,7 @@ namespace SMIntegrationPackage
                         string DepartmentLogo = @"SELECT NR,NAME FROM [" + Helper.LogoDbName + "]..L_CAPIDEPT WHERE FIRMNR=" + firm.Logo_CompanyNr.ToString();
                         string FactoryLogo = @"SELECT NR,NAME FROM [" + Helper.LogoDbName + "]..L_CAPIFACTORY WHERE FIRMNR=" + firm.Logo_CompanyNr.ToString();
                         string WarehouseLogo = @"SELECT NR,NAME FROM [" + Helper.LogoDbName + "]..L_CAPIWHOUSE WHERE FIRMNR=" + firm.Logo_CompanyNr.ToString();
-                        string MalzemeBirimLogo = @"SELECT CODE, NAME FROM [" + Helper.LogoDbName + "].." + cLogoUtils.TableNameWithFirm(firm.Logo_CompanyNr.ToString(),"UNITSETF");
+                        string MalzemeBirimLogo = @"SELECT LOGICALREF, CODE, NAME AS DEFINITION_ FROM [" + Helper.LogoDbName + "].." + cLogoUtils.TableNameWithFirm(firm.Logo_CompanyNr.ToString(),"UNITSETF");
 
                         List<LogoCari> cariler = dbModel.Database.SqlQuery<LogoCari>(CarilerLogo).ToList();
 
@@ -142,7 +143,7 @@ namespace SMIntegrationPackage
 
                         leWarehouse.Properties.DataSource = dbModel.Database.SqlQuery<LogoClass>(WarehouseLogo).ToList();
 
-                        leMalzemeBirimi.Properties.DataSource = dbModel.Database.SqlQuery<LogoClass>(MalzemeBirimLogo).ToList();
+                        leMalzemeBirimi.Properties.DataSource = dbModel.Database.SqlQuery<LogoCari>(MalzemeBirimLogo).ToList();
                     }
                     catch (Exception ex)
                     {
@@ -269,6 +270,8 @@ namespace SMIntegrationPackage
                     chckCustExtFlag1.Checked = false;
                     break;
             }
+            // The boxes' change events above may have counted themselves; the stored value stands.
+            EXTACCESSFLAGS = _SmSetting.EXTACCESSFLAGS;
 
             // Called after the match and flag boxes are set so the dependent controls follow the
             // loaded values.

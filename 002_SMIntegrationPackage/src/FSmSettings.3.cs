@@ -36,7 +36,7 @@ namespace SMIntegrationPackage
                         {
                             SanalMagazaId = _SmSanalMagaza.Id,
                             ESLESTIRMEALAN = (EslestirmeAlani)chcuItem.Value,
-                            TYPE_ = EslestirmeTipi.Evrak_Bilgileri
+                            TYPE_ = EslestirmeTipi.Document_No
                         });
                         // Each row is committed as soon as it is added, so the rows written before
                         // a failing insert stay in the database, alongside the delete above.
@@ -58,7 +58,7 @@ namespace SMIntegrationPackage
                         {
                             SanalMagazaId = _SmSanalMagaza.Id,
                             ESLESTIRMEALAN = (EslestirmeAlani)chcuItem.Value,
-                            TYPE_ = EslestirmeTipi.Aciklama_1,
+                            TYPE_ = EslestirmeTipi.Notes1,
                             Etiket = chcuItem.Tag?.ToString()
                         });
                         db.SaveChanges();
@@ -78,7 +78,7 @@ namespace SMIntegrationPackage
                         {
                             SanalMagazaId = _SmSanalMagaza.Id,
                             ESLESTIRMEALAN = (EslestirmeAlani)chcuItem.Value,
-                            TYPE_ = EslestirmeTipi.Aciklama_2,
+                            TYPE_ = EslestirmeTipi.Notes2,
                             Etiket = chcuItem.Tag?.ToString()
                         });
                         db.SaveChanges();
@@ -98,7 +98,7 @@ namespace SMIntegrationPackage
                         {
                             SanalMagazaId = _SmSanalMagaza.Id,
                             ESLESTIRMEALAN = (EslestirmeAlani)chcuItem.Value,
-                            TYPE_ = EslestirmeTipi.Aciklama_3,
+                            TYPE_ = EslestirmeTipi.Notes3,
                             Etiket = chcuItem.Tag?.ToString()
                         });
                         db.SaveChanges();
@@ -118,7 +118,7 @@ namespace SMIntegrationPackage
                         {
                             SanalMagazaId = _SmSanalMagaza.Id,
                             ESLESTIRMEALAN = (EslestirmeAlani)chcuItem.Value,
-                            TYPE_ = EslestirmeTipi.Aciklama_4,
+                            TYPE_ = EslestirmeTipi.Notes4,
                             Etiket = chcuItem.Tag?.ToString()
                         });
                         db.SaveChanges();
@@ -137,7 +137,7 @@ namespace SMIntegrationPackage
                         {
                             SanalMagazaId = _SmSanalMagaza.Id,
                             ESLESTIRMEALAN = (EslestirmeAlani)chcuItem.Value,
-                            TYPE_ = EslestirmeTipi.SevkiyatNo
+                            TYPE_ = EslestirmeTipi.Document_Track_No
                         });
                         db.SaveChanges();
                     }
@@ -155,7 +155,7 @@ namespace SMIntegrationPackage
                         {
                             SanalMagazaId = _SmSanalMagaza.Id,
                             ESLESTIRMEALAN = (EslestirmeAlani)chcuItem.Value,
-                            TYPE_ = EslestirmeTipi.PaketNo
+                            TYPE_ = EslestirmeTipi.Package_No
                         });
                         db.SaveChanges();
                     }
@@ -173,7 +173,7 @@ namespace SMIntegrationPackage
                         {
                             SanalMagazaId = _SmSanalMagaza.Id,
                             ESLESTIRMEALAN = (EslestirmeAlani)chcuItem.Value,
-                            TYPE_ = EslestirmeTipi.AraMalzemeTanimi
+                            TYPE_ = EslestirmeTipi.VirmanAciklama
                         });
                         db.SaveChanges();
                     }
@@ -192,7 +192,7 @@ namespace SMIntegrationPackage
                         {
                             SanalMagazaId = _SmSanalMagaza.Id,
                             ESLESTIRMEALAN = (EslestirmeAlani)chcuItem.Value,
-                            TYPE_ = EslestirmeTipi.Unvan2,
+                            TYPE_ = EslestirmeTipi.CariUnvan2,
                             Etiket = chcuItem.Tag?.ToString()
                         });
                         db.SaveChanges();
@@ -230,12 +230,11 @@ namespace SMIntegrationPackage
             _SmSetting.SRVPAY_CART_TYPE = (short)ObjToInt(rbSrvPayCodeType.EditValue);
             _SmSetting.SRV_CART_TYPE = (short)ObjToInt(rbSrvCodeType.EditValue);
             _SmSetting.CreditCart_Post = chckCreditCartTransfer.Checked;
-            // These direct string casts accept null. Any other non-string EditValue throws
-            // InvalidCastException.
-            _SmSetting.Workplace = (string)leWorkPlace.EditValue;
-            _SmSetting.Section = (string)leSection.EditValue;
-            _SmSetting.Factory = (string)leFactory.EditValue;
-            _SmSetting.Warehouse = (string)leWarehouse.EditValue;
+            // The lookups' values are Logo numbers (short); they are stored as text.
+            _SmSetting.Workplace = ObjToStr(leWorkPlace.EditValue);
+            _SmSetting.Section = ObjToStr(leSection.EditValue);
+            _SmSetting.Factory = ObjToStr(leFactory.EditValue);
+            _SmSetting.Warehouse = ObjToStr(leWarehouse.EditValue);
             _SmSetting.TasiyiciKodu = txtShpAgnCode.Text;
             _SmSetting.INDIRIM_SATIRLARI_AKTAR = chckDiscountLines.Checked;
             _SmSetting.ORDER_DATE_ISNOW = chckTransferDate.Checked;
@@ -259,7 +258,7 @@ namespace SMIntegrationPackage
             _SmSetting.RC_RATE = chckRaporlamaDovizi.Checked;
             // This is an unboxing cast, so EditValue must hold a boxed short; an int or null
             // throws. A value of 0 selects Master, and any other value selects OrderLine.
-            _SmSetting.ItemUnitSet = (short)rgItemUnitSet.EditValue == 0 ? ItemUnitSet.Master : ItemUnitSet.OrderLine;
+            _SmSetting.ItemUnitSet = (short)rgItemUnitSet.EditValue == 0 ? ItemUnitSet.MainUnit : ItemUnitSet.OrderLine;
         }
 
         private void SetLogoCustomerSettings()
@@ -335,7 +334,7 @@ namespace SMIntegrationPackage
         }
         private void SetLogoVirmanSettings()
         {
-            _SmSetting.VirmanIsyeri = (string)leVirmanWorkPlace.EditValue;
+            _SmSetting.VirmanIsyeri = ObjToStr(leVirmanWorkPlace.EditValue);
             _SmSetting.VirmanCustomerCode = (string)leVirmanCari.EditValue;
             _SmSetting.VirmanYetkiKodu = txtVirmanCyphCode.Text;
         }
@@ -420,7 +419,7 @@ namespace SMIntegrationPackage
             }
             else
             {
-                locCustomerMatchInfo.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
+                CheckCustomerMatchStatus();
                 locCustomerMatch.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 locCariSevkiyatAdresiOlustur.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 locCariIrsaliyeYerineGecer.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;

@@ -1,6 +1,6 @@
 using DevExpress.XtraBars.Alerter;
 using IntegrationLib;
-using IntegrationLib.Helper;
+using static IntegrationLib.Helper;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel.Configuration;

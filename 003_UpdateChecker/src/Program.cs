@@ -1,5 +1,6 @@
 using AutoUpdaterDotNET;
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.Net;
 using System.ServiceProcess;
@@ -48,7 +49,7 @@ namespace UpdateChecker
             AddNLog.Debug("CheckUpdate()");
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             AutoUpdater.CheckForUpdateEvent += AutoUpdaterOnCheckForUpdateEvent;
-            AutoUpdater.Start("https://download.updates.example/SmIntegrationPackage/versioncontrol.xml");
+            AutoUpdater.Start(ConfigurationManager.AppSettings["UpdateFeedUrl"] ?? "https://download.updates.example/SmIntegrationPackage/versioncontrol.xml");
             AddNLog.Debug("CheckUpdate() End");
         }
         public static string GetServiceStatus()

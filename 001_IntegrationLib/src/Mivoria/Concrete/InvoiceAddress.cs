@@ -1,0 +1,13 @@
+namespace IntegrationLib.Mivoria.Concrete
+{
+    public class InvoiceAddress
+    {
+        public string full_name { get; set; }
+        public string company_title { get; set; }
+        public string address { get; set; }
+        public string city { get; set; }
+        public string district { get; set; }
+        public string post_code { get; set; }
+        public string phone { get; set; }
+    }
+}
