@@ -7,7 +7,6 @@
 // through the program's App.config settings (ServerName, LogoDbName, DbUserName, DbPassword).
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
@@ -141,8 +140,11 @@ namespace UnityObjects
 
         static string ConnectionString()
         {
-            var s = ConfigurationManager.AppSettings;
-            return new SqlConnectionStringBuilder { DataSource = s["ServerName"], InitialCatalog = s["LogoDbName"], UserID = s["DbUserName"], Password = s["DbPassword"] }.ConnectionString;
+            // Read from the file itself: under Mono, once System.Web is loaded, ConfigurationManager may
+            // no longer see the appSettings of a test host's AppDomain.
+            var doc = System.Xml.Linq.XDocument.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+            Func<string, string> s = key => doc.Descendants("add").Where(e => (string)e.Attribute("key") == key).Select(e => (string)e.Attribute("value")).FirstOrDefault();
+            return new SqlConnectionStringBuilder { DataSource = s("ServerName"), InitialCatalog = s("LogoDbName"), UserID = s("DbUserName"), Password = s("DbPassword") }.ConnectionString;
         }
 
         static int Scalar(SqlConnection conn, string sql, params object[] values)
