@@ -87,7 +87,7 @@ namespace UnityObjects
             try
             {
                 lock (Lock)
-                using (var conn = new SqlConnection(ConnectionString()))
+                using (var conn = new SqlConnection(Connection))
                 {
                     conn.Open();
                     if (_type == DataObjectType.doArpCard && DataFields.Text("CODE") == "")
@@ -137,6 +137,8 @@ namespace UnityObjects
                 return false;
             }
         }
+
+        static readonly string Connection = ConnectionString();
 
         static string ConnectionString()
         {
