@@ -30,6 +30,7 @@ namespace SMIntegration.Tests
                 Exec(false, "DELETE FROM " + table + " WHERE " + inStores, stores);
             Exec(false, "DELETE FROM SMFirm WHERE Name = @p0", "LogoTransferTests");
             Exec(true, "DELETE FROM LG_001_CLCARD WHERE CODE LIKE @p0", "T6.%");
+            Exec(true, "DELETE FROM LG_001_ITEMS WHERE CODE LIKE @p0", "T6-%");
             Exec(true, "INSERT INTO LG_001_CLCARD (CODE, DEFINITION_, EMAILADDR, ACTIVE) VALUES (@p0, @p1, @p2, 1)", "T6.M01", "Eşleşen Müşteri", "eslesen@test.local");
             using (var db = new DbModel())
             {
@@ -48,7 +49,8 @@ namespace SMIntegration.Tests
                 {
                     SanalMagazaId = StoreA, FirmaId = _firmId, LOGO_POST_TYPE = (short)Helper.LogoPostType.Siparis,
                     CUSTOMER_MATCH = true, CUSTOMERSTARTCODE = "T6.", CUSTOMERCODENEXTNUMBER = "0001", GL_CODE = "120.01",
-                    SevkAdresiOlustur = true, SRVCARD_CODE = Service, SRV_CART_TYPE = 1, Warehouse = "0", SPECODE = "WEB",
+                    SevkAdresiOlustur = true, SRVCARD_CODE = Service, Warehouse = "0", SPECODE = "WEB", C_CURR = 2,
+                    OdemePlani = "T6.GENEL", PayPlanKapidaOdeme = "T6.KO", SRVPAY_PRICE_CODE = Service, VadeFarkiKodu = "ITEM002", VadeFarkiTuru = 1,
                     CreditCart_Post = true, VirmanCustomerCode = "T6.PAZAR", VirmanYetkiKodu = "VY", VirmanIsyeri = "0"
                 });
                 db.SMSanalMagazaEslestirmes.Add(new SMSanalMagazaEslestirme { SanalMagazaId = StoreA, TYPE_ = Helper.EslestirmeTipi.Notes1, ESLESTIRMEALAN = Helper.EslestirmeAlani.SiparisNo, Etiket = "Sipariş: " });
@@ -56,8 +58,8 @@ namespace SMIntegration.Tests
                 db.SMBanks.Add(new SMBank { SanalMagazaId = StoreA, BankDefinition = "T6 Bank", ERPHesapKodu = "T6.BANKA", OdemePlani = "T6.PP" });
                 db.SaveChanges();
             }
-            var matched = AddSale(StoreA, 1, "eslesen@test.local", Item, 2, 50, 0, 10);
-            var created = AddSale(StoreA, 2, "yeni@test.local", Item, 1, 100, 10, 0);
+            var matched = AddSale(StoreA, 1, "eslesen@test.local", Item, 2, 50, 0, 10, "credit_card", 5);
+            var created = AddSale(StoreA, 2, "yeni@test.local", Item, 1, 100, 10, 0, "cash_on_delivery", 7);
             var refused = AddSale(StoreA, 3, "eslesen@test.local", "T6-YOK", 1, 10, 0, 0);
             using (var db = new DbModel())
             {
@@ -82,14 +84,20 @@ namespace SMIntegration.Tests
                 Assert.Equal("Sipariş: N" + StoreA + "1", order1["NOTES1"]);
                 Assert.Equal("WEB", order1["AUXIL_CODE"]);
                 var lines1 = Lines(order1);
-                Assert.Equal(new object[] { Item, Service }, lines1.Select(l => l["MASTER_CODE"]).ToArray());
-                Assert.Equal(4, Convert.ToInt32(lines1[1]["TYPE"]));
+                // The card plan is empty: the general plan; the remainder of a card order goes on the Vade Farkı item.
+                Assert.Equal("T6.GENEL", order1["PAYMENT_CODE"]);
+                Assert.Equal(new object[] { Item, Service, "ITEM002" }, lines1.Select(l => l["MASTER_CODE"]).ToArray());
+                Assert.Equal(new[] { 0, 4, 0 }, lines1.Select(l => Convert.ToInt32(l["TYPE"])).ToArray());
+                Assert.Equal(5m, Convert.ToDecimal(lines1[2]["PRICE"]));
                 Assert.Equal("0", Helper.ObjToStr(Scalar("SELECT ACTIVE FROM LG_001_CLCARD WHERE CODE = @p0", "T6.M01")));
 
                 var order2 = Posted(DataObjectType.doSalesOrderSlip, sales.Single(p => p.Id == created).ERPID);
                 Assert.Equal("T6.0001", order2["ARP_CODE"]);
                 Assert.Equal("001", order2["SHIPLOC_CODE"]);
                 Assert.Equal(90m, Convert.ToDecimal(Lines(order2)[0]["PRICE"]));
+                Assert.Equal("T6.KO", order2["PAYMENT_CODE"]);
+                Assert.Equal(new object[] { Service, 7m }, new[] { Lines(order2)[1]["MASTER_CODE"], Convert.ToDecimal(Lines(order2)[1]["PRICE"]) });
+                Assert.Equal(20, Convert.ToInt32(Data.Posted.Last(p => p.Type == DataObjectType.doArpCard && (string)p.Fields["CODE"] == "T6.0001").Fields["CURRENCY"]));
                 Assert.Equal("yeni@test.local", Helper.ObjToStr(Scalar("SELECT EMAILADDR FROM LG_001_CLCARD WHERE CODE = @p0", "T6.0001")));
                 Assert.Contains(Data.Posted, p => p.Type == DataObjectType.doShipAddress && (string)p.Fields["ARP_CODE"] == "T6.0001");
                 Assert.Equal("T6.0001", db.SMCustomers.Single(p => p.eMail == "yeni@test.local" && p.SanalMagazaId == StoreA).LogoCode);
@@ -120,19 +128,21 @@ namespace SMIntegration.Tests
         }
 
         [Fact]
-        public void InvoiceStore_WithBagCustomer_PostsInvoiceOfItsType_AndStoppedStoreIsSkipped()
+        public void InvoiceStore_WithBagCustomer_PostsInvoiceOfItsType_NewItemCard_AndStoppedStoreIsSkipped()
         {
             using (var db = new DbModel())
             {
                 db.SMSanalMagazaSettings.Add(new SMSanalMagazaSetting
                 {
                     SanalMagazaId = StoreB, FirmaId = _firmId, LOGO_POST_TYPE = (short)Helper.LogoPostType.Fatura, INVOICETYPE = 8,
-                    LogoTorbaCariStatus = true, LogoTorbaCariCode = "T6.TORBA", CUSTOMERSTARTCODE = "T6.", CUSTOMERCODENEXTNUMBER = "0001"
+                    LogoTorbaCariStatus = true, LogoTorbaCariCode = "T6.TORBA", CUSTOMERSTARTCODE = "T6.", CUSTOMERCODENEXTNUMBER = "0001",
+                    SHIPINFO_TYPE = 1, TRANSACTION_CURR = 2, MalzemeOlustur = true, MalzemeBirimSeti = "KG", MalzemeozelKod2 = "OK2", MalzemeYetkiKodu = "MY"
                 });
                 db.SMSanalMagazaSettings.Add(new SMSanalMagazaSetting { SanalMagazaId = StoreC, FirmaId = _firmId, StopTransferProcesses = true });
                 db.SaveChanges();
             }
-            var invoiced = AddSale(StoreB, 1, "torba@test.local", Item, 1, 20, 0, 0);
+            var invoiced = AddSale(StoreB, 1, "torba@test.local", "T6-YENI", 1, 20, 0, 0);
+            Exec(false, "UPDATE SMSale SET OrderDate = @p0 WHERE Id = @p1", new DateTime(2024, 6, 3), invoiced);
             var stopped = AddSale(StoreC, 1, "dur@test.local", Item, 1, 20, 0, 0);
 
             Helper.PostOrders();
@@ -147,24 +157,34 @@ namespace SMIntegration.Tests
                 var invoice = Posted(DataObjectType.doSalesInvoice, sale.ERPID);
                 Assert.Equal("T6.TORBA", invoice["ARP_CODE"]);
                 Assert.Equal(8, Convert.ToInt32(invoice["TYPE"]));
+                Assert.Equal(new object[] { 20, 35d }, new object[] { Convert.ToInt32(invoice["CURR_TRANSACTIN"]), Convert.ToDouble(invoice["TC_RATE"]) });
+                // The bag customer's slip carries the order's delivery address under the bag customer.
+                Assert.Equal(sale.Number, invoice["SHIPLOC_CODE"]);
+                var address = Data.Posted.Last(p => p.Type == DataObjectType.doShipAddress).Fields;
+                Assert.Equal(new object[] { "T6.TORBA", sale.Number, "Teslimat adresi" }, new[] { address["ARP_CODE"], address["CODE"], address["ADDRESS1"] });
+                // The missing item got a card of the store's unit set and codes before the slip.
+                var item = Data.Posted.Last(p => p.Type == DataObjectType.doMaterial).Fields;
+                Assert.Equal(new object[] { "T6-YENI", "Ürün1", "KG", "OK2", "MY" }, new[] { item["CODE"], item["NAME"], item["UNITSET_CODE"], item["AUXIL_CODE2"], item["AUTH_CODE"] });
+                Assert.Equal(2, Helper.ObjToInt(Scalar("SELECT UNITSETREF FROM LG_001_ITEMS WHERE CODE = @p0", "T6-YENI")));
                 Assert.Null(Scalar("SELECT CODE FROM LG_001_CLCARD WHERE CODE = @p0", "T6.0001"));
                 Assert.False(db.SMSales.Single(p => p.Id == stopped).LogoStatus);
             }
         }
 
-        static int AddSale(int store, int n, string email, string itemCode, decimal quantity, decimal price, decimal discount, decimal shipment)
+        static int AddSale(int store, int n, string email, string itemCode, decimal quantity, decimal price, decimal discount, decimal shipment,
+            string paymentType = null, decimal remainder = 0)
         {
             using (var db = new DbModel())
             {
                 var customer = db.SMCustomers.Add(new SMCustomer { SanalMagazaId = store, FirstName = "Ad" + n, LastName = "Soyad", eMail = email, Gsm = "555" });
-                var product = db.SMProducts.Add(new SMProduct { SanalMagazaId = store, ProductId = "P" + n, LogoCode = itemCode });
+                var product = db.SMProducts.Add(new SMProduct { SanalMagazaId = store, ProductId = "P" + n, LogoCode = itemCode, Title = "Ürün" + n });
                 db.SaveChanges();
                 db.SMBillingDetails.Add(new SMBillingDetail { CustomerId = customer.Id, Address = "Fatura adresi", City = "İstanbul", FullName = "Ad" + n + " Soyad" });
                 db.SMShippingDetails.Add(new SMShippingDetail { CustomerId = customer.Id, Address = "Teslimat adresi", City = "Ankara", FullName = "Ad" + n + " Soyad" });
                 var sale = new SMSale
                 {
                     SanalMagazaId = store, WebId = store * 100 + n, Number = "N" + store + n, StoreNumber = "S" + store + n, OrderDate = DateTime.Today,
-                    CustomerId = customer.Id, ShipmentTotal = shipment, Total = price * quantity - discount + shipment
+                    CustomerId = customer.Id, ShipmentTotal = shipment, Total = price * quantity - discount + shipment + remainder, PaymentType = paymentType
                 };
                 sale.SaleLines.Add(new SMSaleLine { ProductId = product.Id, Quantity = quantity, Price = price, DiscountTotal = discount, Kdv = 20 });
                 db.SMSales.Add(sale);

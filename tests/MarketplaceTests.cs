@@ -7,11 +7,13 @@ using System.Net.Sockets;
 using System.Threading;
 using IntegrationLib;
 using Newtonsoft.Json.Linq;
+using UnityObjects;
 using Xunit;
 
 namespace SMIntegration.Tests
 {
-    // MivoriaSM (L3) against stubs/marketplace (started here with its sample.json) and the SQL Server stand-in.
+    // MivoriaSM and the transfer round against stubs/marketplace (started here with its sample.json), the SQL Server
+    // and Logo stand-ins.
     [Collection("Database")]
     public class MarketplaceTests : IDisposable
     {
@@ -55,6 +57,7 @@ namespace SMIntegration.Tests
             probe.Stop();
             var dir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../stubs/marketplace"));
             _api = Process.Start(new ProcessStartInfo("python3", $"\"{dir}/marketplace.py\" {port} \"{dir}/sample.json\"") { UseShellExecute = false });
+            Agent.CheckStatus(); // Agent's static constructor reads App.config's parameters; the address is set after it
             _url = Helper.ApiBaseAddress = $"http://127.0.0.1:{port}/api/";
             for (int i = 0; i < 100; i++)
                 try { new TcpClient("127.0.0.1", port).Close(); break; } catch (SocketException) { Thread.Sleep(100); }
@@ -108,27 +111,42 @@ namespace SMIntegration.Tests
         }
 
         [Fact]
-        public void OrderStatusesAreSentAndMarked()
+        public void Round_PostsOrdersByPaymentType_AndReportsASaleRefusedOnceThenPosted()
         {
-            MivoriaSM.GetOrders();
             using (var db = new DbModel())
             {
-                var sales = db.SMSales.Where(p => p.SanalMagazaId == _store).OrderBy(p => p.WebId).ToList();
-                sales[0].LogoStatus = true;
-                sales[0].LogoCode = "SS0001";
-                sales[1].LogoError = "Cari bulunamadı";
+                db.SMFirms.RemoveRange(db.SMFirms.Where(p => p.Name == "MarketplaceTest"));
+                var firm = db.SMFirms.Add(new SMFirm { Name = "MarketplaceTest", Logo_CompanyNr = 1, Logo_PeriodNr = 1 });
+                db.SaveChanges();
+                var setting = db.SMSanalMagazaSettings.Single(p => p.SanalMagazaId == _store);
+                setting.FirmaId = firm.Id;
+                setting.LogoTorbaCariStatus = true;
+                setting.LogoTorbaCariCode = "T7.TORBA";
+                setting.SRVCARD_CODE = "T7-YOK"; // no such card: 10001, with a shipping charge, is refused
+                setting.PayPlanKrediKarti = "PP.KK";
+                setting.PayPlanHavale = "PP.HV";
                 db.SaveChanges();
             }
 
-            MivoriaSM.BulkUpdateOrderStatus();
-            MivoriaSM.BulkUpdateOrderStatus();
+            Agent.StartTransfer();
+            using (var db = new DbModel())
+            {
+                db.SMSanalMagazaSettings.Single(p => p.SanalMagazaId == _store).SRVCARD_CODE = "SRV001";
+                db.SaveChanges();
+            }
+            Agent.StartTransfer();
 
             var orders = Received()["orders"];
-            Assert.Equal(2, orders.Count());
-            Assert.Equal("SS0001", (string)orders.Single(p => (int)p["order"] == 10001)["status_message"]);
-            Assert.False((bool)orders.Single(p => (int)p["order"] == 10002)["status"]);
+            Assert.Equal(new[] { false, true }, orders.Where(p => (int)p["order"] == 10001).Select(p => (bool)p["status"]));
+            Assert.True((bool)orders.Single(p => (int)p["order"] == 10002)["status"]);
             using (var db = new DbModel())
-                Assert.True(db.SMSales.Where(p => p.SanalMagazaId == _store).All(p => p.UpdateOrderStatus));
+            {
+                var sales = db.SMSales.Where(p => p.SanalMagazaId == _store).OrderBy(p => p.WebId).ToList();
+                Assert.All(sales, p => Assert.True(p.LogoStatus && p.UpdateOrderStatus));
+                Assert.Equal(new object[] { "PP.KK", "PP.HV" }, sales.Select(p => Data.Posted.Last(o => o.Type == DataObjectType.doSalesOrderSlip && o.LOGICALREF == p.ERPID).Fields["PAYMENT_CODE"]));
+                // The transfer was fetched in the first round, while 10001 was not in Logo yet.
+                Assert.False(db.SMVirman.Single(p => p.SanalMagazaId == _store).LogoStatus);
+            }
         }
 
         [Fact]

@@ -243,6 +243,7 @@ CREATE TABLE [dbo].[SMSale] (
     [Total] decimal(18,2) NOT NULL,
     [CargoFirm] nvarchar(max) NULL,
     [TrackNumber] nvarchar(max) NULL,
+    [PaymentType] nvarchar(max) NULL,
     [CustomerId] int NOT NULL,
     [LogoStatus] bit NOT NULL,
     [ERPID] int NOT NULL,

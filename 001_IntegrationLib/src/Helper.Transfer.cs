@@ -91,11 +91,21 @@ namespace IntegrationLib
             f.FieldByName("ARP_CODE").Value = cariKodu;
             if (!set.LogoTorbaCariStatus && !string.IsNullOrEmpty(shipping?.LogoCode))
                 f.FieldByName("SHIPLOC_CODE").Value = shipping.LogoCode;
+            // The bag customer's slip carries the order's delivery address as an address card of its own.
+            if (set.LogoTorbaCariStatus && set.SHIPINFO_TYPE == 1 && shipping != null)
+            {
+                if (shipping.LogoCode != sale.Number)
+                    PostShipAddress(set.LogoTorbaCariCode, sale.Number, shipping);
+                f.FieldByName("SHIPLOC_CODE").Value = sale.Number;
+            }
             f.FieldByName("TRADING_GRP").Value = set.TRADINGGRP;
             f.FieldByName("AUXIL_CODE").Value = set.SPECODE;
             f.FieldByName("DOC_NUMBER").Value = set.DOCODE;
             f.FieldByName("AUTH_CODE").Value = set.CYPHCODE;
-            f.FieldByName("PAYMENT_CODE").Value = set.OdemePlani;
+            string payPlan = sale.PaymentType == "credit_card" ? set.PayPlanKrediKarti
+                : sale.PaymentType == "bank_transfer" ? set.PayPlanHavale
+                : sale.PaymentType == "cash_on_delivery" ? set.PayPlanKapidaOdeme : null;
+            f.FieldByName("PAYMENT_CODE").Value = payPlan.IsNullorEmptyDynamic(set.OdemePlani);
             f.FieldByName("SALESMAN_CODE").Value = set.SALESMAN_CODE;
             f.FieldByName("DIVISION").Value = StrToInt(set.Workplace);
             f.FieldByName("DEPARTMENT").Value = StrToInt(set.Section);
@@ -104,9 +114,9 @@ namespace IntegrationLib
             f.FieldByName("SHIPPING_AGENT").Value = set.TasiyiciKodu;
             f.FieldByName("CURRSEL_TOTALS").Value = cLogoUtils.GetKullanilacakParaBirimiGENEL(set.ParaBirimiGenel.GetDescription());
             f.FieldByName("CURRSEL_DETAILS").Value = cLogoUtils.GetKullanilacakParaBirimiSATIR(set.ParaBirimiSatir.GetDescription());
-            f.FieldByName("CURR_TRANSACTIN").Value = set.TRANSACTION_CURR;
+            f.FieldByName("CURR_TRANSACTIN").Value = LogoCurrency(set.TRANSACTION_CURR);
             if (set.TRANSACTION_CURR > 0)
-                f.FieldByName("TC_RATE").Value = cLogoUtils.GetDailyCurr(date, firm, set.TRANSACTION_CURR);
+                f.FieldByName("TC_RATE").Value = cLogoUtils.GetDailyCurr(date, firm, LogoCurrency(set.TRANSACTION_CURR));
             if (set.RC_RATE)
                 f.FieldByName("RC_RATE").Value = cLogoUtils.GetDailyCurr(date, firm, (int)ParaBirimiGenel.USD);
 
@@ -146,6 +156,8 @@ namespace IntegrationLib
             {
                 var product = db.SMProducts.FirstOrDefault(p => p.Id == l.ProductId);
                 string code = product?.LogoCode.IsNullorEmptyDynamic(product.ProductSellerCode);
+                if (set.MalzemeOlustur && !string.IsNullOrEmpty(code) && cLogoUtils.getItemLogoREF(code, nr) == 0)
+                    PostItemCard(set, code, product.Title);
                 string ambar = set.AmbarSirasiKontrolu
                     ? cLogoUtils.GetAmbar(set, nr, firm.Logo_PeriodNr.ToString(), code, l.Quantity, set.Warehouse)
                     : set.Warehouse;
@@ -171,9 +183,12 @@ namespace IntegrationLib
                 }
             }
 
-            // The shipping charge and what is left of the total go on the service cards.
+            // The shipping charge goes on its card; what is left of the total on the Kapıda Ödeme card
+            // when the order is paid at the door, else on the Vade Farkı card.
             AddServiceLine(set, lines, doType, nr, set.SRVCARD_CODE, set.SRV_CART_TYPE, sale.ShipmentTotal);
-            AddServiceLine(set, lines, doType, nr, set.SRVPAY_PRICE_CODE, set.SRVPAY_CART_TYPE, sale.Total - satirToplami - sale.ShipmentTotal);
+            bool kapida = sale.PaymentType == "cash_on_delivery";
+            AddServiceLine(set, lines, doType, nr, kapida ? set.SRVPAY_PRICE_CODE : set.VadeFarkiKodu,
+                kapida ? set.SRVPAY_CART_TYPE : set.VadeFarkiTuru, sale.Total - satirToplami - sale.ShipmentTotal);
 
             if (slip.Post())
             {
@@ -181,6 +196,7 @@ namespace IntegrationLib
                 sale.ERPID = ObjToInt(f.DBFieldByName("LOGICALREF").Value);
                 sale.LogoCode = ObjToStr(f.FieldByName("NUMBER").Value);
                 sale.LogoError = null;
+                sale.UpdateOrderStatus = false;
             }
             else
                 sale.LogoError = LogoError(slip);
@@ -208,13 +224,13 @@ namespace IntegrationLib
         }
 
         /// <summary>
-        /// Card type 0 posts the code as an item, any other as a service card.
+        /// Card type 1 (Malzeme Kartı in the window) posts the code as an item, 0 (Hizmet Kartı) as a service card.
         /// </summary>
         private static void AddServiceLine(SMSanalMagazaSetting set, Lines lines, DataObjectType doType, string nr,
             string code, short cardType, decimal amount)
         {
             if (string.IsNullOrEmpty(code) || amount < 0.01m) return;
-            bool item = cardType == 0;
+            bool item = cardType == 1;
             var line = AddLine(set, lines, doType, item ? 0 : 4, code, 1, amount,
                 ObjToDouble(item ? cLogoUtils.GetVat(nr, code) : cLogoUtils.GetVatSRVCARD(nr, code)));
             line.FieldByName("UNIT_CODE").Value = item ? cLogoUtils.GetUnitCode(nr, code, ItemUnitSet.MainUnit)?.CODE : cLogoUtils.GetSRVCARDUnitCode(nr, code);
@@ -276,7 +292,7 @@ namespace IntegrationLib
             a.FieldByName("AUXIL_CODE2").Value = set.C_SPECODE2;
             a.FieldByName("AUXIL_CODE3").Value = set.C_SPECODE3;
             a.FieldByName("AUTH_CODE").Value = set.C_CYPHCODE;
-            a.FieldByName("CURRENCY").Value = set.C_CURR;
+            a.FieldByName("CURRENCY").Value = LogoCurrency(set.C_CURR);
             a.FieldByName("INSTEAD_OF_DISPATCH").Value = set.C_INSTEAD_OF_DISPATCH ? 1 : 0;
             a.FieldByName("EXTACCESSFLAGS").Value = set.EXTACCESSFLAGS;
             var gl = a.FieldByName("GL_LINKS").Lines;
@@ -291,25 +307,61 @@ namespace IntegrationLib
             set.CUSTOMERCODENEXTNUMBER = cLogoUtils.NextCode(set.CUSTOMERCODENEXTNUMBER);
 
             if (set.SevkAdresiOlustur && shipping != null)
-            {
-                var ship = cLogoUtils.UnityApp.NewDataObject(DataObjectType.doShipAddress);
-                ship.New();
-                var s = ship.DataFields;
-                s.FieldByName("ARP_CODE").Value = code;
-                s.FieldByName("CODE").Value = "001";
-                s.FieldByName("TITLE").Value = shipping.FullName;
-                s.FieldByName("ADDRESS1").Value = shipping.Address;
-                s.FieldByName("CITY").Value = shipping.City;
-                s.FieldByName("TOWN").Value = shipping.District;
-                s.FieldByName("POSTAL_CODE").Value = shipping.PostCode;
-                s.FieldByName("TELEPHONE1").Value = shipping.Gsm;
-                if (!ship.Post())
-                    throw new Exception("Sevk adresi oluşturulamadı: " + LogoError(ship));
-                shipping.LogoCode = "001";
-                shipping.ERPID = ObjToInt(s.DBFieldByName("LOGICALREF").Value);
-            }
+                PostShipAddress(code, "001", shipping);
             db.SaveChanges();
             return code;
+        }
+
+        /// <summary>
+        /// Posts the delivery address as shipment address card code of customer card arpCode.
+        /// </summary>
+        private static void PostShipAddress(string arpCode, string code, SMShippingDetail shipping)
+        {
+            var ship = cLogoUtils.UnityApp.NewDataObject(DataObjectType.doShipAddress);
+            ship.New();
+            var s = ship.DataFields;
+            s.FieldByName("ARP_CODE").Value = arpCode;
+            s.FieldByName("CODE").Value = code;
+            s.FieldByName("TITLE").Value = shipping.FullName;
+            s.FieldByName("ADDRESS1").Value = shipping.Address;
+            s.FieldByName("CITY").Value = shipping.City;
+            s.FieldByName("TOWN").Value = shipping.District;
+            s.FieldByName("POSTAL_CODE").Value = shipping.PostCode;
+            s.FieldByName("TELEPHONE1").Value = shipping.Gsm;
+            if (!ship.Post())
+                throw new Exception("Sevk adresi oluşturulamadı: " + LogoError(ship));
+            shipping.LogoCode = code;
+            shipping.ERPID = ObjToInt(s.DBFieldByName("LOGICALREF").Value);
+        }
+
+        /// <summary>
+        /// Posts an item card of the store's unit set, special codes and auth code.
+        /// </summary>
+        private static void PostItemCard(SMSanalMagazaSetting set, string code, string name)
+        {
+            var item = cLogoUtils.UnityApp.NewDataObject(DataObjectType.doMaterial);
+            item.New();
+            var m = item.DataFields;
+            m.FieldByName("CARD_TYPE").Value = 1;
+            m.FieldByName("CODE").Value = code;
+            m.FieldByName("NAME").Value = name;
+            m.FieldByName("UNITSET_CODE").Value = set.MalzemeBirimSeti;
+            m.FieldByName("AUXIL_CODE").Value = set.MalzemeozelKod1;
+            m.FieldByName("AUXIL_CODE2").Value = set.MalzemeozelKod2;
+            m.FieldByName("AUXIL_CODE3").Value = set.MalzemeozelKod3;
+            m.FieldByName("AUXIL_CODE4").Value = set.MalzemeozelKod4;
+            m.FieldByName("AUXIL_CODE5").Value = set.MalzemeozelKod5;
+            m.FieldByName("AUTH_CODE").Value = set.MalzemeYetkiKodu;
+            if (!item.Post())
+                throw new Exception("Malzeme kartı oluşturulamadı: " + LogoError(item));
+        }
+
+        /// <summary>
+        /// The window's currency index (TL, USD, EURO) as Logo's currency code.
+        /// </summary>
+        private static int LogoCurrency(int index)
+        {
+            return index == 2 ? 20 : index;
         }
 
         /// <summary>

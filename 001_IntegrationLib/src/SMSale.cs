@@ -31,6 +31,10 @@ namespace IntegrationLib
         public decimal Total { get; set; }
         public string CargoFirm { get; set; }
         public string TrackNumber { get; set; }
+        /// <summary>
+        /// The type of the order's first payment: credit_card, bank_transfer or cash_on_delivery.
+        /// </summary>
+        public string PaymentType { get; set; }
 
         public virtual SMCustomer Customer { get; set; }
         [ForeignKey("Customer")]

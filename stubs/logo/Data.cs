@@ -3,8 +3,9 @@
 // would refuse here (an item or service code missing from the Logo database, a card without a code),
 // gives the object a LOGICALREF and a number, and keeps it: in Data.Posted and as one JSON line in
 // <folder>/<type>.jsonl, the folder from the LOGO_POSTED_DIR environment variable or "logo-posted"
-// beside the program. A posted customer card goes into LG_<firm>_CLCARD of the Logo database, read
-// through the program's App.config settings (ServerName, LogoDbName, DbUserName, DbPassword).
+// beside the program. A posted customer card goes into LG_<firm>_CLCARD of the Logo database, an item
+// card into LG_<firm>_ITEMS; the database is read through the program's App.config settings (ServerName,
+// LogoDbName, DbUserName, DbPassword).
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -14,7 +15,7 @@ using Newtonsoft.Json;
 
 namespace UnityObjects
 {
-    public enum DataObjectType { doSalesOrderSlip, doSalesInvoice, doArpCard, doShipAddress, doARAPVoucher }
+    public enum DataObjectType { doSalesOrderSlip, doSalesInvoice, doArpCard, doShipAddress, doARAPVoucher, doMaterial }
 
     public class DataField
     {
@@ -90,8 +91,8 @@ namespace UnityObjects
                 using (var conn = new SqlConnection(Connection))
                 {
                     conn.Open();
-                    if (_type == DataObjectType.doArpCard && DataFields.Text("CODE") == "")
-                        ValidateErrors.Add(new ValidateError { ID = 1, Error = "Cari hesap kodu boş olamaz" });
+                    if ((_type == DataObjectType.doArpCard || _type == DataObjectType.doMaterial) && DataFields.Text("CODE") == "")
+                        ValidateErrors.Add(new ValidateError { ID = 1, Error = "Kart kodu boş olamaz" });
                     DataField transactions;
                     DataFields.Items.TryGetValue("TRANSACTIONS", out transactions);
                     foreach (var line in transactions?.Lines ?? new Lines())
@@ -118,11 +119,17 @@ namespace UnityObjects
                             DataFields.Text("CODE"), DataFields.Text("TITLE"), DataFields.Text("E_MAIL"));
                         logicalRef = Scalar(conn, "SELECT LOGICALREF FROM " + firm + "CLCARD WHERE CODE = @p0", DataFields.Text("CODE"));
                     }
+                    else if (_type == DataObjectType.doMaterial)
+                    {
+                        Scalar(conn, "INSERT INTO " + firm + "ITEMS (CODE, UNITSETREF, ACTIVE) VALUES (@p0, (SELECT LOGICALREF FROM " + firm + "UNITSETF WHERE CODE = @p1), 0)",
+                            DataFields.Text("CODE"), DataFields.Text("UNITSET_CODE"));
+                        logicalRef = Scalar(conn, "SELECT LOGICALREF FROM " + firm + "ITEMS WHERE CODE = @p0", DataFields.Text("CODE"));
+                    }
                     else
                         logicalRef = (File.Exists(file) ? File.ReadAllLines(file).Length : 0) + 1;
 
                     DataFields.FieldByName("LOGICALREF").Value = logicalRef;
-                    if (DataFields.Text("NUMBER") == "~" || (DataFields.Text("NUMBER") == "" && _type != DataObjectType.doArpCard && _type != DataObjectType.doShipAddress))
+                    if (DataFields.Text("NUMBER") == "~" || (DataFields.Text("NUMBER") == "" && _type != DataObjectType.doArpCard && _type != DataObjectType.doShipAddress && _type != DataObjectType.doMaterial))
                         DataFields.FieldByName("NUMBER").Value = logicalRef.ToString().PadLeft(8, '0');
                     var posted = new PostedObject { Type = _type, FirmNr = _firmNr, LOGICALREF = logicalRef, Fields = DataFields.ToDictionary() };
                     File.AppendAllText(file, JsonConvert.SerializeObject(posted) + Environment.NewLine);

@@ -238,6 +238,7 @@ namespace IntegrationLib
                 Total = ToDecimal(order.total),
                 CargoFirm = cargo?.cargo_firm,
                 TrackNumber = cargo?.track_number,
+                PaymentType = order.payments?.FirstOrDefault()?.type,
                 CustomerId = customer.Id
             });
 
