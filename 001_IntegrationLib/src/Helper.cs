@@ -179,6 +179,7 @@ namespace IntegrationLib
         public class LogoClass
         {
             public short NR { get; set; }
+            public string CODE { get; set; }
             public string NAME { get; set; }
         }
 

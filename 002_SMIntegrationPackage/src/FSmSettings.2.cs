@@ -125,7 +125,7 @@ namespace SMIntegrationPackage
                         string DepartmentLogo = @"SELECT NR,NAME FROM [" + Helper.LogoDbName + "]..L_CAPIDEPT WHERE FIRMNR=" + firm.Logo_CompanyNr.ToString();
                         string FactoryLogo = @"SELECT NR,NAME FROM [" + Helper.LogoDbName + "]..L_CAPIFACTORY WHERE FIRMNR=" + firm.Logo_CompanyNr.ToString();
                         string WarehouseLogo = @"SELECT NR,NAME FROM [" + Helper.LogoDbName + "]..L_CAPIWHOUSE WHERE FIRMNR=" + firm.Logo_CompanyNr.ToString();
-                        string MalzemeBirimLogo = @"SELECT LOGICALREF, CODE, NAME AS DEFINITION_ FROM [" + Helper.LogoDbName + "].." + cLogoUtils.TableNameWithFirm(firm.Logo_CompanyNr.ToString(),"UNITSETF");
+                        string MalzemeBirimLogo = @"SELECT CODE, NAME FROM [" + Helper.LogoDbName + "].." + cLogoUtils.TableNameWithFirm(firm.Logo_CompanyNr.ToString(),"UNITSETF");
 
                         List<LogoCari> cariler = dbModel.Database.SqlQuery<LogoCari>(CarilerLogo).ToList();
 
@@ -143,7 +143,7 @@ namespace SMIntegrationPackage
 
                         leWarehouse.Properties.DataSource = dbModel.Database.SqlQuery<LogoClass>(WarehouseLogo).ToList();
 
-                        leMalzemeBirimi.Properties.DataSource = dbModel.Database.SqlQuery<LogoCari>(MalzemeBirimLogo).ToList();
+                        leMalzemeBirimi.Properties.DataSource = dbModel.Database.SqlQuery<LogoClass>(MalzemeBirimLogo).ToList();
                     }
                     catch (Exception ex)
                     {

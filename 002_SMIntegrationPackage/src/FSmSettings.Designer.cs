@@ -389,7 +389,7 @@ namespace SMIntegrationPackage
             this.leWarehouse.Properties.ValueMember = "NR";
             this.leWarehouse.Properties.DisplayMember = "NAME";
             this.leMalzemeBirimi.Properties.ValueMember = "CODE";
-            this.leMalzemeBirimi.Properties.DisplayMember = "DEFINITION_";
+            this.leMalzemeBirimi.Properties.DisplayMember = "NAME";
 
             // The note lists' second button opens the tag dialog
             this.cmbChckNotes1.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton("Etiketler..."));
