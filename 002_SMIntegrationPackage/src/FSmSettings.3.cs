@@ -419,7 +419,7 @@ namespace SMIntegrationPackage
             }
             else
             {
-                CheckCustomerMatchStatus();
+                locCustomerMatchInfo.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 locCustomerMatch.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 locCariSevkiyatAdresiOlustur.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 locCariIrsaliyeYerineGecer.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
