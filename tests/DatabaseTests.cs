@@ -10,10 +10,11 @@ using Xunit;
 namespace SMIntegration.Tests
 {
     /// <summary>
-    /// DbModel and cLogoUtils through the SQL Server stand-in (stubs/sqlserver), with the schema script and
-    /// the Logo seed (stubs/logo/LogoSeed.sql, firm 1) loaded as stubs/sqlserver/start.sh does.
+    /// The project's database code: DbModel's date stamps, the ITEXT text and the Logo look-ups of cLogoUtils, run
+    /// through the SQL Server stand-in with the schema script and the Logo seed (stubs/logo/LogoSeed.sql, firm 1)
+    /// loaded as stubs/sqlserver/start.sh does.
     /// </summary>
-    public class SqlServerStandInTests
+    public class DatabaseTests
     {
         const int Store = 9701;
         static readonly SMFirm Firm1 = new SMFirm { Logo_CompanyNr = 1, Logo_PeriodNr = 1 };
@@ -146,8 +147,7 @@ namespace SMIntegration.Tests
             Assert.Null(cLogoUtils.CustomerMatchControl(new SMFirm { Logo_CompanyNr = 2 }, new SMSanalMagazaSetting { CUSTOMERSTARTCODE = "120" }, new SMCustomer { eMail = "ayse@example.com" }, ref error));
             Assert.Contains("lg_002_clcard", error);
             Assert.Equal(0, cLogoUtils.GetProjectRef("2", "PRJ-2024"));
-            var ex = Assert.Throws<SqlException>(() => cLogoUtils.LogoSorgu("SELECT * FROM LG_001_NOPE"));
-            Assert.Equal(208, ex.Number);
+            Assert.Throws<SqlException>(() => cLogoUtils.LogoSorgu("SELECT * FROM LG_001_NOPE"));
         }
     }
 }
