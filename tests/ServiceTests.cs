@@ -42,7 +42,7 @@ namespace SMIntegration.Tests
             catch (SocketException) { return false; }
         }
 
-        // L1: StartService binds the port and starts the timer; StopService ends both.
+        // StartService binds the port and starts the timer; StopService ends both.
         [Fact]
         public void StartService_BindsPortAndTimer_StopServiceEndsBoth()
         {
@@ -56,7 +56,7 @@ namespace SMIntegration.Tests
             Assert.False(Agent.MyTimer.Enabled);
         }
 
-        // L2: each kind of request and its answer.
+        // The web server answers each kind of request.
         [Fact]
         public void Requests_AreAnsweredByKind()
         {
@@ -93,7 +93,7 @@ namespace SMIntegration.Tests
             }
         }
 
-        // L4: Mono's ServiceController does not implement the service status here, so the service reads as not installed.
+        // Agent.GetServiceStatus: Mono's ServiceController does not implement the service status here, so the service reads as not installed.
         [Fact]
         public void GetServiceStatus_UnderMono_IsNotInstalled()
         {

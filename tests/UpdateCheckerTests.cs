@@ -11,7 +11,7 @@ namespace SMIntegration.Tests
 {
     public class UpdateCheckerTests
     {
-        // U1: a feed with a newer version than UpdateChecker's 1.0.0.0 → the update is downloaded, the log says so, the program exits.
+        // Update check: a feed with a newer version than UpdateChecker's 1.0.0.0 → the update is downloaded, the log says so, the program exits.
         [Fact]
         public void NewerVersionInFeedIsDownloadedAndLogged()
         {
