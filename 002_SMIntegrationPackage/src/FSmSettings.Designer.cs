@@ -132,11 +132,6 @@ namespace SMIntegrationPackage
             this.locCariIrsaliyeYerineGecer = new DevExpress.XtraLayout.LayoutControlItem();
             this.txtGlCodeStart = new DevExpress.XtraEditors.TextEdit();
             this.locMuhHesKodBas = new DevExpress.XtraLayout.LayoutControlItem();
-            this.emptySpaceItem10 = new DevExpress.XtraLayout.EmptySpaceItem();
-            this.emptySpaceItem13 = new DevExpress.XtraLayout.EmptySpaceItem();
-            this.emptySpaceItem14 = new DevExpress.XtraLayout.EmptySpaceItem();
-            this.emptySpaceItem15 = new DevExpress.XtraLayout.EmptySpaceItem();
-            this.emptySpaceItem16 = new DevExpress.XtraLayout.EmptySpaceItem();
             this.leLogoFirm = new DevExpress.XtraEditors.LookUpEdit();
             this.leTorbaCari = new DevExpress.XtraEditors.LookUpEdit();
             this.emptySpaceItem9 = new DevExpress.XtraLayout.EmptySpaceItem();
@@ -156,7 +151,6 @@ namespace SMIntegrationPackage
             this.locEArsivTipi = new DevExpress.XtraLayout.LayoutControlItem();
             this.txtVATEXCEPT_CODE = new DevExpress.XtraEditors.TextEdit();
             this.locVATEXCEPT_CODE = new DevExpress.XtraLayout.LayoutControlItem();
-            this.emptySpaceItem17 = new DevExpress.XtraLayout.EmptySpaceItem();
             this.gcIText = new DevExpress.XtraGrid.GridControl();
             this.gvIText = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.layoutControlItem40 = new DevExpress.XtraLayout.LayoutControlItem();
@@ -250,8 +244,6 @@ namespace SMIntegrationPackage
             this.locMalzemeOzelKod1 = new DevExpress.XtraLayout.LayoutControlItem();
             this.locMalzemeOzelKod2 = new DevExpress.XtraLayout.LayoutControlItem();
             this.locMalzemeOzelKod3 = new DevExpress.XtraLayout.LayoutControlItem();
-            this.emptySpaceItem21 = new DevExpress.XtraLayout.EmptySpaceItem();
-            this.emptySpaceItem22 = new DevExpress.XtraLayout.EmptySpaceItem();
             this.layoutControlItem53 = new DevExpress.XtraLayout.LayoutControlItem();
             this.backstageViewTabItem7 = new DevExpress.XtraBars.Ribbon.BackstageViewTabItem();
             this.backstageViewItemSeparator8 = new DevExpress.XtraBars.Ribbon.BackstageViewItemSeparator();
@@ -265,10 +257,6 @@ namespace SMIntegrationPackage
             this.locMalzemeYetkiKodu = new DevExpress.XtraLayout.LayoutControlItem();
             this.chckLogoPostOrderDetails = new DevExpress.XtraEditors.CheckEdit();
             this.layoutControlItem52 = new DevExpress.XtraLayout.LayoutControlItem();
-            this.emptySpaceItem23 = new DevExpress.XtraLayout.EmptySpaceItem();
-            this.emptySpaceItem24 = new DevExpress.XtraLayout.EmptySpaceItem();
-            this.emptySpaceItem26 = new DevExpress.XtraLayout.EmptySpaceItem();
-            this.emptySpaceItem27 = new DevExpress.XtraLayout.EmptySpaceItem();
             this.rgItemUnitSet = new DevExpress.XtraEditors.RadioGroup();
             this.layoutControlItem23 = new DevExpress.XtraLayout.LayoutControlItem();
             this.backstageViewClientControl8 = new DevExpress.XtraBars.Ribbon.BackstageViewClientControl();
@@ -280,7 +268,6 @@ namespace SMIntegrationPackage
             this.simpleSeparator9 = new DevExpress.XtraLayout.SimpleSeparator();
             this.emptySpaceItem29 = new DevExpress.XtraLayout.EmptySpaceItem();
             this.layoutControlItem27 = new DevExpress.XtraLayout.LayoutControlItem();
-            this.emptySpaceItem30 = new DevExpress.XtraLayout.EmptySpaceItem();
             this.backstageViewTabItem8 = new DevExpress.XtraBars.Ribbon.BackstageViewTabItem();
             this.leVirmanCari = new DevExpress.XtraEditors.LookUpEdit();
             this.layoutControlItem38 = new DevExpress.XtraLayout.LayoutControlItem();
@@ -289,7 +276,6 @@ namespace SMIntegrationPackage
             this.layoutControlItem28 = new DevExpress.XtraLayout.LayoutControlItem();
             this.cmbChckVirmanDefinition = new DevExpress.XtraEditors.CheckedComboBoxEdit();
             this.layoutControlItem25 = new DevExpress.XtraLayout.LayoutControlItem();
-            this.emptySpaceItem25 = new DevExpress.XtraLayout.EmptySpaceItem();
             this.cmbTransactionCurr = new DevExpress.XtraEditors.ComboBoxEdit();
             this.layoutControlItem19 = new DevExpress.XtraLayout.LayoutControlItem();
             this.chckCustomerMatch = new DevExpress.XtraEditors.CheckEdit();
