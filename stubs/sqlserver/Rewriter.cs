@@ -15,7 +15,7 @@ namespace SqlServerStub
             RegexOptions.Singleline | RegexOptions.Compiled);
 
         static readonly HashSet<string> StatementStarts = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-            { "SELECT", "INSERT", "UPDATE", "DELETE", "CREATE", "ALTER", "DROP", "USE", "SET", "DECLARE", "TRUNCATE" };
+            { "SELECT", "INSERT", "UPDATE", "DELETE", "CREATE" };
 
         public static bool IsSpace(string t) => t.Length == 0 || char.IsWhiteSpace(t[0]) || t.StartsWith("--") || t.StartsWith("/*");
         static bool IsWord(string t) => t.Length > 0 && (char.IsLetter(t[0]) || t[0] == '_' || t[0] == '#');
@@ -35,7 +35,6 @@ namespace SqlServerStub
             var cur = new List<string>();
             int depth = 0;
             bool insertWaitsSelect = false;
-            string prev = "";
             foreach (Match m in Lex.Matches(sql))
             {
                 var t = m.Value;
@@ -44,15 +43,11 @@ namespace SqlServerStub
                 if (t == ";" && depth == 0) { Flush(); continue; }
                 if (depth == 0 && IsWord(t) && StatementStarts.Contains(t) && cur.Any(x => !IsSpace(x)))
                 {
-                    bool cont = Is(t, "SELECT") && (insertWaitsSelect || Is(prev, "UNION") || Is(prev, "ALL") || Is(prev, "EXCEPT") || Is(prev, "INTERSECT"))
-                        || Is(t, "SET") && Is(FirstWord(cur), "UPDATE") && !cur.Any(x => Is(x, "SET"))
-                        || Is(prev, "ON") || Is(prev, "DROP") || Is(prev, "CREATE") || Is(prev, "ALTER");
-                    if (!cont) Flush();
+                    if (!(Is(t, "SELECT") && insertWaitsSelect)) Flush();
                 }
                 if (Is(t, "INSERT") && depth == 0) insertWaitsSelect = true;
                 if (Is(t, "VALUES") || Is(t, "SELECT")) insertWaitsSelect = false;
                 cur.Add(t);
-                if (!IsSpace(t)) prev = t;
             }
             Flush();
             return result;
@@ -89,9 +84,7 @@ namespace SqlServerStub
             int Close(int open) { int d = 0; for (int i = open; i < t.Count; i++) { if (t[i] == "(") d++; if (t[i] == ")" && --d == 0) return i; } return t.Count - 1; }
             void Blank(int from, int to) { for (int k = from; k <= to && k < t.Count; k++) t[k] = ""; }
 
-            bool ddl = Is(FirstWord(t), "CREATE") || Is(FirstWord(t), "ALTER");
-            if (Is(FirstWord(t), "CREATE") && Is(At(N(t.IndexOf(FirstWord(t)))), "DATABASE"))
-                return "CREATE SCHEMA IF NOT EXISTS " + Pg(Unquote(At(N(N(t.IndexOf(FirstWord(t)))))));
+            bool ddl = Is(FirstWord(t), "CREATE");
 
             // Table hints, database prefixes ([db]..t, [db].[dbo].t, [dbo].t), brackets.
             for (int i = 0; i < t.Count; i++)
@@ -110,9 +103,8 @@ namespace SqlServerStub
                 if (x.Length > 1 && (x[0] == 'N' || x[0] == 'n') && x[1] == '\'') t[i] = x.Substring(1);
                 else if (x.StartsWith("0x") || x.StartsWith("0X")) t[i] = "'\\x" + x.Substring(2) + "'::bytea";
                 else if (Is(x, "ISNULL")) t[i] = "COALESCE";
-                else if (Is(x, "scope_identity") || Is(x, "@@IDENTITY")) t[i] = Is(x, "@@IDENTITY") ? "lastval()" : "lastval";
+                else if (Is(x, "scope_identity")) t[i] = "lastval";
                 else if (Is(x, "@@ROWCOUNT")) t[i] = lastCount.ToString();
-                else if (Is(x, "GETDATE") && At(N(i)) == "(") { t[i] = "LOCALTIMESTAMP"; Blank(N(i), Close(N(i))); }
                 else if (Is(x, "COUNT") && At(N(i)) == "(") { t[i] = "CAST(COUNT"; t[Close(N(i))] += " AS int)"; } // int, as SQL Server's
                 else if (Is(x, "INSERT") && !Is(At(N(i)), "INTO")) t[i] = "INSERT INTO";
                 else if (Is(x, "DELETE") && !Is(At(N(i)), "FROM")) t[i] = "DELETE FROM";
@@ -148,15 +140,14 @@ namespace SqlServerStub
                 t.Insert(k, " LIMIT " + n + " ");
             }
 
-            // OUTER APPLY (q) a -> LEFT JOIN LATERAL (q) a ON TRUE; CROSS APPLY -> CROSS JOIN LATERAL.
+            // OUTER APPLY (q) a -> LEFT JOIN LATERAL (q) a ON TRUE.
             for (int i = 0; i < t.Count; i++)
             {
-                if (!(Is(t[i], "OUTER") || Is(t[i], "CROSS")) || !Is(At(N(i)), "APPLY")) continue;
-                bool outer = Is(t[i], "OUTER");
-                t[i] = outer ? "LEFT JOIN LATERAL" : "CROSS JOIN LATERAL"; Blank(i + 1, N(i));
+                if (!Is(t[i], "OUTER") || !Is(At(N(i)), "APPLY")) continue;
+                t[i] = "LEFT JOIN LATERAL"; Blank(i + 1, N(i));
                 int close = Close(N(i)), alias = N(close);
                 if (Is(At(alias), "AS")) alias = N(alias);
-                if (outer) t[alias] += " ON TRUE";
+                t[alias] += " ON TRUE";
             }
 
             // SELECT list items written "alias = expr" -> "expr AS alias".
@@ -193,7 +184,7 @@ namespace SqlServerStub
             return string.Concat(t);
         }
 
-        /// <summary>CREATE/ALTER TABLE: column types, IDENTITY, and options PostgreSQL has not.</summary>
+        /// <summary>CREATE TABLE: column types and IDENTITY.</summary>
         static void RewriteDdl(List<string> t)
         {
             for (int i = 0; i < t.Count; i++)
@@ -205,8 +196,6 @@ namespace SqlServerStub
                     if (k < t.Count && t[k] == "(") { while (t[k] != ")") t[k++] = ""; t[k] = ""; }
                     t[i] = "GENERATED BY DEFAULT AS IDENTITY";
                 }
-                else if (Is(u, "CLUSTERED") || Is(u, "NONCLUSTERED") || Is(u, "ASC")) t[i] = "";
-                else if ((Is(u, "ON") || Is(u, "TEXTIMAGE_ON")) && i + 2 < t.Count && Is(Unquote(t[i + 2]), "PRIMARY")) { t[i] = t[i + 2] = ""; }
                 else if (IsIdent(t[i]) && i > 0 && (IsSpace(t[i - 1]) || t[i - 1] == "(" || t[i - 1] == ","))
                 {
                     // a type after a column name: "[Name] nvarchar(max)"
@@ -218,17 +207,11 @@ namespace SqlServerStub
                     else k = i;
                     var mapped = MapType(u + args);
                     if (mapped != u + args) { for (int j = i; j <= k; j++) t[j] = ""; t[i] = mapped; }
-                    // a bit column's DEFAULT 0 / 1
-                    for (int j = k + 1, d = 0, def = 0; mapped == "boolean" && j < t.Count && d >= 0 && !(d == 0 && t[j] == ","); j++)
-                    {
-                        if (t[j] == "(") d++; if (t[j] == ")") d--;
-                        if (Is(t[j], "DEFAULT")) def = 1; else if (def == 1 && (t[j] == "0" || t[j] == "1")) t[j] = t[j] == "1" ? "true" : "false";
-                    }
                 }
             }
         }
 
-        static bool IsKeyword(string t) => Regex.IsMatch(t, "^(NOT|NULL|PRIMARY|KEY|TABLE|DEFAULT|CONSTRAINT|REFERENCES|ADD|COLUMN|AS)$", RegexOptions.IgnoreCase);
+        static bool IsKeyword(string t) => Regex.IsMatch(t, "^(NOT|NULL|PRIMARY|KEY|TABLE|AS)$", RegexOptions.IgnoreCase);
 
         /// <summary>A SQL Server type name, with its arguments, as PostgreSQL's.</summary>
         public static string MapType(string type)
@@ -241,16 +224,11 @@ namespace SqlServerStub
             switch (name)
             {
                 case "nvarchar": case "varchar": return max || args == "" ? "text" : "varchar" + args;
-                case "nchar": case "char": return "char" + args;
-                case "ntext": case "text": case "sysname": return "text";
                 case "bit": return "boolean";
-                case "datetime": case "datetime2": case "smalldatetime": return "timestamp";
+                case "datetime": case "datetime2": return "timestamp";
                 case "float": return "double precision";
-                case "tinyint": return "smallint";
-                case "money": return "numeric(19,4)";
-                case "varbinary": case "binary": case "image": return "bytea";
-                case "uniqueidentifier": return "uuid";
-                case "decimal": case "numeric": return "numeric" + args;
+                case "varbinary": return "bytea";
+                case "decimal": return "numeric" + args;
                 default: return type;
             }
         }

@@ -289,14 +289,10 @@ namespace SqlServerStub
                         v = new decimal(BitConverter.ToInt32(mag, 0), BitConverter.ToInt32(mag, 4), BitConverter.ToInt32(mag, 8), !positive, (byte)scale);
                     }
                     break;
-                case 0x6E: r.ReadByte(); t = NpgsqlDbType.Numeric; len = r.ReadByte(); // MONEYN
-                    if (len == 4) v = r.ReadInt32() / 10000m; else if (len == 8) { long hi = r.ReadInt32(); v = ((hi << 32) | r.ReadUInt32()) / 10000m; }
-                    break;
                 case 0x6F: r.ReadByte(); t = NpgsqlDbType.Timestamp; len = r.ReadByte(); // DATETIMN
                     if (len == 8) v = new DateTime(1900, 1, 1).AddDays(r.ReadInt32()).AddMilliseconds(Math.Round(r.ReadUInt32() / 0.3));
                     else if (len == 4) v = new DateTime(1900, 1, 1).AddDays(r.ReadUInt16()).AddMinutes(r.ReadUInt16());
                     break;
-                case 0x28: t = NpgsqlDbType.Date; if (r.ReadByte() == 3) v = new DateTime(1, 1, 1).AddDays(Int24(r)); break;
                 case 0x2A: // DATETIME2N
                     int sc = r.ReadByte(); t = NpgsqlDbType.Timestamp; len = r.ReadByte();
                     if (len > 0)
@@ -306,26 +302,15 @@ namespace SqlServerStub
                         v = new DateTime(1, 1, 1).AddDays(Int24(r)).AddTicks(units * (long)Math.Pow(10, 7 - sc));
                     }
                     break;
-                case 0x24: r.ReadByte(); t = NpgsqlDbType.Uuid; if (r.ReadByte() == 16) v = new Guid(r.ReadBytes(16)); break;
-                case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD: // strings, binaries
+                case 0xE7: // NVARCHAR
                     {
                         int maxLen = r.ReadUInt16();
-                        bool text = type != 0xA5 && type != 0xAD;
-                        if (text) r.ReadBytes(5);
+                        r.ReadBytes(5);
                         byte[] data;
                         if (maxLen == 0xFFFF) data = ReadPlp(r);
                         else { len = r.ReadUInt16(); data = len == 0xFFFF ? null : r.ReadBytes(len); }
-                        t = text ? NpgsqlDbType.Text : NpgsqlDbType.Bytea;
-                        if (data != null) v = !text ? (object)data : (type == 0xE7 || type == 0xEF ? Encoding.Unicode : Encoding.UTF8).GetString(data);
-                        break;
-                    }
-                case 0x63: case 0x23: case 0x22: // NTEXT, TEXT, IMAGE
-                    {
-                        r.ReadInt32();
-                        if (type != 0x22) r.ReadBytes(5);
-                        len = r.ReadInt32();
-                        t = type == 0x22 ? NpgsqlDbType.Bytea : NpgsqlDbType.Text;
-                        if (len >= 0) { var data = r.ReadBytes(len); v = type == 0x22 ? (object)data : (type == 0x63 ? Encoding.Unicode : Encoding.UTF8).GetString(data); }
+                        t = NpgsqlDbType.Text;
+                        if (data != null) v = Encoding.Unicode.GetString(data);
                         break;
                     }
                 default: throw new NotSupportedException("TDS parameter type 0x" + type.ToString("X2"));
@@ -351,13 +336,6 @@ namespace SqlServerStub
             foreach (var stmt in Rewriter.Split(sql))
             {
                 var first = Rewriter.FirstWord(stmt).ToUpperInvariant();
-                if (first == "SET") { Done(done, DoneMore, 0, 0); continue; }
-                if (first == "USE")
-                {
-                    UseDatabase(Rewriter.Unquote(stmt.Where(x => !Rewriter.IsSpace(x)).Skip(1).First()));
-                    Done(done, DoneMore, 0, 0);
-                    continue;
-                }
                 try
                 {
                     var text = Rewriter.Rewrite(stmt, lastCount);
