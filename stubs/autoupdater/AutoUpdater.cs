@@ -12,8 +12,6 @@ namespace AutoUpdaterDotNET
 {
     public enum Mode
     {
-        Normal,
-        Forced,
         ForcedDownload
     }
 
@@ -22,7 +20,6 @@ namespace AutoUpdaterDotNET
         public bool IsUpdateAvailable { get; set; }
         public string DownloadURL { get; set; }
         public string CurrentVersion { get; set; }
-        public Version InstalledVersion { get; set; }
     }
 
     public static class AutoUpdater
@@ -51,7 +48,6 @@ namespace AutoUpdaterDotNET
                 args = new UpdateInfoEventArgs
                 {
                     CurrentVersion = current.ToString(),
-                    InstalledVersion = installed,
                     DownloadURL = feed.SelectSingleNode("/item/url").InnerText.Trim(),
                     IsUpdateAvailable = current > installed
                 };

@@ -54,7 +54,6 @@ namespace DevExpress.XtraGrid.Columns
     {
         public string FieldName { get; set; }
         public string Caption { get; set; }
-        public bool Visible { get; set; } = true;
         public RepositoryItem ColumnEdit { get; set; }
         public Data.ColumnSortOrder SortOrder { get; set; }
     }
@@ -142,7 +141,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         void Build(Type type)
         {
             built = true;
-            foreach (var c in Columns.Where(c => c.Visible))
+            foreach (var c in Columns)
             {
                 if (c.ColumnEdit is RepositoryItemSpinEdit)
                 {

@@ -36,13 +36,12 @@ namespace DevExpress.XtraLayout
     public class LayoutControlItem : BaseLayoutItem
     {
         public Control Control { get; set; }
-        public bool TextVisible { get; set; } = true;
 
         internal override Panel CreateRow()
         {
             base.CreateRow();
             int x = 0;
-            if (TextVisible && !string.IsNullOrEmpty(Text))
+            if (!string.IsNullOrEmpty(Text))
             {
                 Row.Controls.Add(new Label { Text = Text, Location = new Point(0, 6), Width = 230 });
                 x = 235;

@@ -17,7 +17,6 @@ namespace UnityObjects
             if (!string.IsNullOrEmpty(userName) && firmNr > 0)
             {
                 FirmNr = firmNr;
-                LoggedIn = true;
                 return true;
             }
             _lastError = 1;
@@ -26,7 +25,6 @@ namespace UnityObjects
         }
 
         public int FirmNr { get; private set; }
-        public bool LoggedIn { get; private set; }
         public int GetLastError() { return _lastError; }
         public string GetLastErrorString() { return _lastErrorString; }
 
@@ -36,7 +34,7 @@ namespace UnityObjects
 
         public int GetPID() { return System.Diagnostics.Process.GetCurrentProcess().Id; }
 
-        public void Disconnect() { LoggedIn = false; }
+        public void Disconnect() { }
 
         public Data NewDataObject(DataObjectType type) { return new Data(type, FirmNr); }
     }
