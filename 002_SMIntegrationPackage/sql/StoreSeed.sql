@@ -1,6 +1,6 @@
 -- A sample store for the settings window and a transfer round (load into the integration's database): a Logo
 -- firm, the marketplace app and store 9501 of stubs/marketplace/sample.json with its setting, its ITEXT
--- parameters, two banks; and the Logo bank accounts the bank dialog offers.
+-- parameters and two banks.
 INSERT INTO SMApps (App_Id, App_Name, Status, App_Key, App_Token, StoreCount, PictureX, PictureY, FirmId, ConnectionLost)
     VALUES (9501, N'Pazaryeri', 1, N'demo-key', N'demo-token', 1, 0, 0, 1, 'false')
 GO
@@ -34,7 +34,4 @@ GO
 INSERT INTO SMBank (BankDefinition, ERPHesapKodu, OdemePlani, ERPID, SanalMagazaId) SELECT N'Garanti', N'102.01.001', N'PP1', 1, Id FROM SMSanalMagaza WHERE StoreName = N'Demo Magaza'
 GO
 INSERT INTO SMBank (BankDefinition, ERPID, SanalMagazaId) SELECT N'Akbank', 0, Id FROM SMSanalMagaza WHERE StoreName = N'Demo Magaza'
-GO
-CREATE TABLE [LOGODB]..LG_001_BANKACC (LOGICALREF int NOT NULL PRIMARY KEY, CODE nvarchar(100), DEFINITION_ nvarchar(200))
-INSERT INTO [LOGODB]..LG_001_BANKACC VALUES (1, N'102.01.001', N'Garanti POS Hesabı'), (2, N'102.01.002', N'Akbank POS Hesabı')
 GO
