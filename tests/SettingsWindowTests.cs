@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -60,6 +61,9 @@ namespace SMIntegration.Tests
 
                 Get<TextEdit>(form, "txtLimit").Text = "250";
                 Get<LookUpEdit>(form, "leWarehouse").EditValue = (short)2;
+                // The unit-set list holds the Logo unit sets; the stored value is the set's code.
+                Assert.Equal(new[] { "ADET", "KG" }, ((IEnumerable<Helper.LogoClass>)Get<LookUpEdit>(form, "leMalzemeBirimi").Properties.DataSource).Select(p => p.CODE));
+                Get<LookUpEdit>(form, "leMalzemeBirimi").EditValue = "KG";
                 ((System.Collections.IList)Get<GridControl>(form, "gcIText").DataSource).Cast<SMITEXTParameters>().First().Label = "Sipariş:";
 
                 Assert.False(Save(form, DialogResult.No));
@@ -73,6 +77,7 @@ namespace SMIntegration.Tests
                 Assert.Equal("1", saved.Workplace);
                 Assert.Equal(8, saved.INVOICETYPE);
                 Assert.Equal(3, saved.EXTACCESSFLAGS);
+                Assert.Equal("KG", saved.MalzemeBirimSeti);
                 Assert.Equal("Sipariş:", db.SMITEXTParameters.Single(p => p.SanalMagazaId == _store.Id).Label);
             }
         }
