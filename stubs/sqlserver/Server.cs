@@ -313,6 +313,15 @@ namespace SqlServerStub
                         if (data != null) v = Encoding.Unicode.GetString(data);
                         break;
                     }
+                case 0x63: // NTEXT, as Mono's client sends a long string
+                    {
+                        r.ReadInt32();
+                        r.ReadBytes(5);
+                        len = r.ReadInt32();
+                        t = NpgsqlDbType.Text;
+                        if (len >= 0) v = Encoding.Unicode.GetString(r.ReadBytes(len));
+                        break;
+                    }
                 default: throw new NotSupportedException("TDS parameter type 0x" + type.ToString("X2"));
             }
             return new NpgsqlParameter(name, t) { Value = v };
