@@ -145,7 +145,7 @@ namespace SMIntegration.Tests
         {
             string error = "";
             Assert.Null(cLogoUtils.CustomerMatchControl(new SMFirm { Logo_CompanyNr = 2 }, new SMSanalMagazaSetting { CUSTOMERSTARTCODE = "120" }, new SMCustomer { eMail = "ayse@example.com" }, ref error));
-            Assert.Contains("lg_002_clcard", error);
+            Assert.Contains("LG_002_CLCARD", error, StringComparison.OrdinalIgnoreCase);
             Assert.Equal(0, cLogoUtils.GetProjectRef("2", "PRJ-2024"));
             Assert.Throws<SqlException>(() => cLogoUtils.LogoSorgu("SELECT * FROM LG_001_NOPE"));
         }
