@@ -70,15 +70,16 @@ namespace SMIntegration.Tests
             try
             {
                 var started = DateTime.Now.AddSeconds(-1);
-                var rows = Post("api", "1", "query", "SELECT CODE FROM LG_001_ITEMS WHERE CODE = 'ITEM001'");
+                var rows = Post("api", "change-this-key", "query", "SELECT CODE FROM LG_001_ITEMS WHERE CODE = 'ITEM001'");
                 Assert.Equal("[{\"CODE\":\"ITEM001\"}]", rows);
                 Assert.Contains(Directory.GetFiles(logs, "sorgu_*.json"), f => File.GetLastWriteTime(f) >= started && File.ReadAllText(f) == rows);
 
-                Assert.StartsWith("{\"error\":\"", Post("api", "1", "query", "SELECT * FROM LG_001_NOPE"));
-                Assert.Equal("[{\"ADET\":25.0}]", Post("api", "1", "type", "stock", "data", "ITEM002"));
-                Assert.Equal("[{\"PRICE\":99.9}]", Post("api", "1", "type", "lastpurchaseprice", "data", "ITEM001"));
-                Assert.Equal("{\"error\":\"Invalid type\"}", Post("api", "1", "type", "nope", "data", "ITEM001"));
+                Assert.StartsWith("{\"error\":\"", Post("api", "change-this-key", "query", "SELECT * FROM LG_001_NOPE"));
+                Assert.Equal("[{\"ADET\":25.0}]", Post("api", "change-this-key", "type", "stock", "data", "ITEM002"));
+                Assert.Equal("[{\"PRICE\":99.9}]", Post("api", "change-this-key", "type", "lastpurchaseprice", "data", "ITEM001"));
+                Assert.Equal("{\"error\":\"Invalid type\"}", Post("api", "change-this-key", "type", "nope", "data", "ITEM001"));
                 Assert.Equal("{\"error\":\"Invalid api\"}", Post("query", "SELECT 1"));
+                Assert.Equal("{\"error\":\"Invalid api\"}", Post("api", "1", "query", "SELECT 1"));
                 using (var client = new WebClient())
                     Assert.Equal("Invalid method.", client.DownloadString("http://127.0.0.1:" + _port + "/"));
             }
@@ -90,6 +91,37 @@ namespace SMIntegration.Tests
                     db.SMFirms.RemoveRange(db.SMFirms.Where(f => f.Name == "ServiceTests"));
                     db.SaveChanges();
                 }
+            }
+        }
+
+        // A round that throws (the database can't be reached) is logged, and the next timer tick runs again.
+        [Fact]
+        public void FailingTransferRound_IsLoggedAndTheNextTickRuns()
+        {
+            var log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", DateTime.Now.ToString("yyyy-MM-dd") + ".log");
+            Func<int> failures = () =>
+            {
+                if (!File.Exists(log)) return 0;
+                using (var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                    return reader.ReadToEnd().Split('\n').Count(l => l.Contains("StartTransferError:"));
+            };
+            int before = failures();
+            var server = Helper.ServerName;
+            var active = typeof(Agent).GetField("_isActive", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            Helper.ServerName = "127.0.0.1,1";
+            Agent.StartService();
+            try
+            {
+                Agent.MyTimer.Interval = 200;
+                for (int i = 0; i < 100 && failures() < before + 2; i++) System.Threading.Thread.Sleep(200);
+                Assert.True(failures() >= before + 2);
+            }
+            finally
+            {
+                Agent.StopService();
+                System.Threading.Thread.Sleep(500);
+                for (int i = 0; i < 100 && (bool)active.GetValue(null); i++) System.Threading.Thread.Sleep(100);
+                Helper.ServerName = server;
             }
         }
 

@@ -71,7 +71,7 @@ namespace IntegrationLib
 
             if (method == "POST")
             {
-                if (string.IsNullOrEmpty(api))
+                if (string.IsNullOrEmpty(api) || api != Helper.ApiKey)
                     return Helper.GetErrorJson("Invalid api");
 
                 if (!string.IsNullOrEmpty(query))
@@ -99,7 +99,7 @@ namespace IntegrationLib
             try
             {
                 Helper.AddLogger.Info("WS_startService");
-                if (CheckStatus() == (int) 1) Ws.Stop();
+                if (CheckStatus() == (int) 1) { Ws.Stop(); MyTimer?.Stop(); }
                 Ws = new WebServer(SendResponse, "http://*:" + Helper.ServicePort + "/");
                 Ws.Run();
                 Helper.AddLogger.Info("_ws.Run(); OK");
@@ -153,6 +153,10 @@ namespace IntegrationLib
                 {
                     StartTransfer();
                 }
+                catch (Exception e)
+                {
+                    Helper.AddLogger.Fatal("StartTransferError:" + e);
+                }
                 finally
                 {
                     _isActive = false;
@@ -184,7 +188,7 @@ namespace IntegrationLib
         {
             try
             {
-                ServiceController sc = new ServiceController("SMIntegrationService");
+                using ServiceController sc = new ServiceController("SMIntegrationService");
 
                 switch (sc.Status)
                 {

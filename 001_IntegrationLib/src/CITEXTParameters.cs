@@ -59,8 +59,6 @@ namespace IntegrationLib
                             ShippingDetail.Gsm = (ShippingDetail.Gsm == null) ? "" : ShippingDetail.Gsm;
                             if (string.IsNullOrEmpty(ITEXT))
                                 ITEXT = "Fatura ve Teslimat Adresi \n";
-                            else
-                                ITEXT += Teslimat.IsActive ? Teslimat.Caption + "\n" : "";
                             ITEXT += Teslimat.IsActive ? Teslimat.Caption + "\n" : "";
                             ITEXT += cISIM.IsActive ? cISIM.Caption + ShippingDetail.FullName.ToUpper() + "\n" : "";
                             ITEXT += cCODE.IsActive ? cCODE.Caption + (CustomerData.TaxCode.Length == 0 ? CustomerData.TCKimlikNo : CustomerData.TaxCode) + "\n" : "";

@@ -193,6 +193,7 @@ namespace IntegrationLib
         public static string ServicePort { get; set; }
         public static string ServiceTimer { get; set; }
         public static string ApiBaseAddress { get; set; }
+        public static string ApiKey { get; set; }
 
         static Helper()
         {
@@ -215,6 +216,7 @@ namespace IntegrationLib
             ServicePort = settings["ServicePort"];
             ServiceTimer = settings["ServiceTimer"];
             ApiBaseAddress = settings["ApiBaseAddress"];
+            ApiKey = settings["ApiKey"];
         }
 
         /// <summary>

@@ -212,7 +212,7 @@ namespace IntegrationLib
             {
                 if (string.IsNullOrEmpty(customer.eMail)) return null;
 
-                var dbModel = new DbModel();
+                using var dbModel = new DbModel();
 
 
                 // Matches on both the configured code prefix and the exact e-mail. Only the first
@@ -332,7 +332,7 @@ namespace IntegrationLib
         public static string LogoExecuteScalar(string Sorgu)
         {
             string retVal = string.Empty;
-            SqlConnection conn = new SqlConnection(cLogoUtils.LogoConnectionString());
+            using SqlConnection conn = new SqlConnection(cLogoUtils.LogoConnectionString());
 
             conn.Open();
             SqlCommand cmd = new SqlCommand(Sorgu, conn);
@@ -581,7 +581,7 @@ namespace IntegrationLib
         {
             try
             {
-                var dbModel = new DbModel();
+                using var dbModel = new DbModel();
                 var ambarlar = smSettings.GetAmbarSirasiList().Where(p => p.ACTIVE).ToList();
 
                 // The LEFT JOIN keeps the item row even without totals. Stok would then be NULL
@@ -1027,7 +1027,7 @@ namespace IntegrationLib
 
             if (isActive == "1")
             {
-                var dbModel = new DbModel();
+                using var dbModel = new DbModel();
                 dbModel.Database.ExecuteSqlCommand("UPDATE [" + Helper.LogoDbName + "].." +
                                                TableNameWithFirm(companyNr, "CLCARD") + " SET ACTIVE = 0 WHERE CODE = '" +
                                                SqlText(customerLogoCode) + "'");
