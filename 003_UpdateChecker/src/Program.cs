@@ -11,7 +11,7 @@ namespace UpdateChecker
     {
         public static bool CheckService = true;
         public static NLog.Logger AddNLog;
-        public static bool wait = true;
+        public static volatile bool wait = true;
         private static void Main()
         {
             CreateLogger();
@@ -56,7 +56,7 @@ namespace UpdateChecker
         {
             try
             {
-                var sc = new ServiceController("SMIntegrationService");
+                using var sc = new ServiceController("SMIntegrationService");
                 return sc.Status.ToString();
             }
             catch
@@ -164,11 +164,14 @@ namespace UpdateChecker
                 {
                     AddNLog.Debug(@"Update check failed");
                 }
-                wait = false;
             }
             catch (Exception ex)
             {
                 AddNLog.Fatal(ex);
+            }
+            finally
+            {
+                wait = false;
             }
         }
     }
