@@ -25,7 +25,7 @@ namespace SMIntegrationPackage
             StartPosition = FormStartPosition.CenterParent;
             ClientSize = new System.Drawing.Size(460, 130);
 
-            var db = new DbModel();
+            using var db = new DbModel();
             leAccount.Properties.ValueMember = "LOGICALREF";
             leAccount.Properties.DisplayMember = "DEFINITION_";
             leAccount.Properties.DataSource = db.Database.SqlQuery<LogoCari>("SELECT LOGICALREF, CODE, DEFINITION_ FROM [" + LogoDbName?.Replace("]", "]]") + "].." +

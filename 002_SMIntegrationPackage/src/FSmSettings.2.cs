@@ -91,7 +91,7 @@ namespace SMIntegrationPackage
         /// </summary>
         private void GetLogoFirms()
         {
-            DbModel dbModel = new DbModel();
+            using DbModel dbModel = new DbModel();
             leLogoFirm.Properties.DataSource = dbModel.SMFirms.Where(p => p.Status == AktifPasif.Aktif).ToList();
         }
 
@@ -102,7 +102,7 @@ namespace SMIntegrationPackage
                 // The selected company id comes from the company lookup, which GetLogoFirms fills
                 // with active companies only.
                 int firmId = ObjToInt(leLogoFirm.EditValue);
-                DbModel dbModel = new DbModel();
+                using DbModel dbModel = new DbModel();
                 SMFirm firm = dbModel.SMFirms.FirstOrDefault(p => p.Id == firmId);
                 // With no matching company, nothing is loaded and the lookups keep their previous
                 // data sources.
@@ -178,7 +178,7 @@ namespace SMIntegrationPackage
 
         private void GetLogoTransferSettings()
         {
-            DbModel dbModel = new DbModel();
+            using DbModel dbModel = new DbModel();
             // If the stored company no longer exists, the company lookup is left unset.
             SMFirm firm = dbModel.SMFirms.FirstOrDefault(p => p.Id == _SmSetting.FirmaId);
             if (firm != null)
@@ -300,7 +300,7 @@ namespace SMIntegrationPackage
 
         private void GetLogoMatchFieldsSettings()
         {
-            DbModel dbModel = new DbModel();
+            using DbModel dbModel = new DbModel();
             // The list is kept in a field as well as bound to the grid, so grid edits change the
             // same objects.
             ITEXTParameters = dbModel.SMITEXTParameters.Where(p => p.SanalMagazaId == _SmSanalMagaza.Id).ToList();

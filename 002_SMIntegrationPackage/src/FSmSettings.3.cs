@@ -184,6 +184,7 @@ namespace SMIntegrationPackage
                 #region Unvan 2
 
                 // Unvan2 rows carry a label, like the note lists.
+                _SmSetting.CHUNVAN2 = false;
                 foreach (var chcuItem in cmbChckCariUnvan2.Properties.Items.ToList())
                 {
                     if (chcuItem.CheckState == CheckState.Checked)
@@ -196,8 +197,7 @@ namespace SMIntegrationPackage
                             Etiket = chcuItem.Tag?.ToString()
                         });
                         db.SaveChanges();
-                        // CHUNVAN2 is set to true when any Unvan2 item is checked. Nothing here
-                        // sets it back to false when none are checked.
+                        // Any checked Unvan2 item sets CHUNVAN2; with none checked it stays false from above.
                         _SmSetting.CHUNVAN2 = true;
                     }
                 }
@@ -373,7 +373,7 @@ namespace SMIntegrationPackage
 
                 // The entities are attached as Modified, so every mapped column is written from
                 // their current values, not just the ones that changed.
-                DbModel db = new DbModel();
+                using DbModel db = new DbModel();
                 db.Entry(_SmSanalMagaza).State = EntityState.Modified;
                 db.Entry(_SmSetting).State = EntityState.Modified;
 
@@ -490,7 +490,7 @@ namespace SMIntegrationPackage
                 // it held before.
                 if (leLogoFirm.EditValue == null) return;
                 int firmId = ObjToInt(leLogoFirm.EditValue);
-                DbModel db = new DbModel();
+                using DbModel db = new DbModel();
                 SMFirm firm = db.SMFirms.FirstOrDefault(p => p.Id == firmId);
                 if (firm != null)
                 {

@@ -174,7 +174,7 @@ namespace SMIntegrationPackage
 
         void GetBanks()
         {
-            var db = new DbModel();
+            using var db = new DbModel();
             // Only banks belonging to the current store are listed.
             gcBanks.DataSource = db.SMBanks.Where(p => p.SanalMagazaId == _SmSanalMagaza.Id).ToList();
             gvBanks.RefreshData();
@@ -187,7 +187,7 @@ namespace SMIntegrationPackage
 
             if (bankId>0)
             {
-                var db = new DbModel();
+                using var db = new DbModel();
                 var selectedBank = db.SMBanks.FirstOrDefault(p => p.Id == bankId);
                 var firmData = db.SMFirms.FirstOrDefault(p => p.Id == _SmSetting.FirmaId);
 
@@ -201,7 +201,7 @@ namespace SMIntegrationPackage
 
                 if (selectedBank != null)
                 {
-                    var frm = new FBank(firmData.Logo_CompanyNr, selectedBank);
+                    using var frm = new FBank(firmData.Logo_CompanyNr, selectedBank);
                     // The list is reloaded only when the dialog returns OK.
                     if (frm.ShowDialog() == DialogResult.OK)
                     {
