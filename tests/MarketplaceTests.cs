@@ -69,7 +69,7 @@ namespace SMIntegration.Tests
                 _api.Kill();
         }
 
-        static string Log()
+        internal static string Log()
         {
             var log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", DateTime.Now.ToString("yyyy-MM-dd") + ".log");
             if (!File.Exists(log))

@@ -98,13 +98,7 @@ namespace SMIntegration.Tests
         [Fact]
         public void FailingTransferRound_IsLoggedAndTheNextTickRuns()
         {
-            var log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", DateTime.Now.ToString("yyyy-MM-dd") + ".log");
-            Func<int> failures = () =>
-            {
-                if (!File.Exists(log)) return 0;
-                using (var reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-                    return reader.ReadToEnd().Split('\n').Count(l => l.Contains("StartTransferError:"));
-            };
+            Func<int> failures = () => MarketplaceTests.Log().Split('\n').Count(l => l.Contains("StartTransferError:"));
             int before = failures();
             var server = Helper.ServerName;
             var active = typeof(Agent).GetField("_isActive", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
