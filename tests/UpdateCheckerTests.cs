@@ -22,7 +22,7 @@ namespace SMIntegration.Tests
             var url = $"http://127.0.0.1:{port}/";
 
             var dir = Path.Combine(Path.GetTempPath(), "UpdateCheckerTest_" + Guid.NewGuid().ToString("N"));
-            var built = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../003_UpdateChecker/bin/Debug"));
+            var built = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../UpdateChecker/bin/Debug"));
             Directory.CreateDirectory(dir);
             foreach (var file in Directory.GetFiles(built))
                 File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));

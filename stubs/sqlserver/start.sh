@@ -14,5 +14,5 @@ pg -d smintegration -c "SET client_min_messages = warning; DROP SCHEMA IF EXISTS
 [ -f $EXE ] || dotnet build stubs/sqlserver/SqlServerStub.csproj -c Debug -v q
 (exec 3<>/dev/tcp/127.0.0.1/$PORT) 2>/dev/null || nohup mono $EXE --port "$PORT" > /tmp/sqlserverstub.log 2>&1 &
 for i in $(seq 100); do (exec 3<>/dev/tcp/127.0.0.1/$PORT) 2>/dev/null && break; sleep 0.2; done
-[ ! -f 001_IntegrationLib/sql/SMIntegration.sql ] || mono $EXE --port "$PORT" --load SMIntegration 001_IntegrationLib/sql/SMIntegration.sql
+[ ! -f IntegrationLib/sql/SMIntegration.sql ] || mono $EXE --port "$PORT" --load SMIntegration IntegrationLib/sql/SMIntegration.sql
 mono $EXE --port "$PORT" --load LOGODB stubs/logo/LogoSeed.sql
