@@ -19,8 +19,7 @@ namespace IntegrationLib
         }
 
         /// <summary>
-        /// The list a match row belongs to. The settings window writes some members under their
-        /// second name; both names stand for the same stored value.
+        /// The list a match row belongs to.
         /// </summary>
         public enum EslestirmeTipi
         {
@@ -41,16 +40,7 @@ namespace IntegrationLib
             [Description("Virman Açıklaması")]
             VirmanAciklama = 7,
             [Description("Cari Ünvan 2")]
-            CariUnvan2 = 8,
-            Evrak_Bilgileri = Document_No,
-            Aciklama_1 = Notes1,
-            Aciklama_2 = Notes2,
-            Aciklama_3 = Notes3,
-            Aciklama_4 = Notes4,
-            SevkiyatNo = Document_Track_No,
-            PaketNo = Package_No,
-            AraMalzemeTanimi = VirmanAciklama,
-            Unvan2 = CariUnvan2
+            CariUnvan2 = 8
         }
 
         /// <summary>
@@ -87,8 +77,7 @@ namespace IntegrationLib
             [Description("Ana Birim")]
             MainUnit = 0,
             [Description("Sipariş Satırı Birimi")]
-            OrderLine = 1,
-            Master = MainUnit
+            OrderLine = 1
         }
 
         public enum LogoPostType

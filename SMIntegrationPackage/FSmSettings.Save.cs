@@ -257,7 +257,7 @@ namespace SMIntegrationPackage
             _SmSetting.OrderLineReserved = chckOrderlineReserved.Checked;
             _SmSetting.RC_RATE = chckRaporlamaDovizi.Checked;
             // This is an unboxing cast, so EditValue must hold a boxed short; an int or null
-            // throws. A value of 0 selects Master, and any other value selects OrderLine.
+            // throws. A value of 0 selects MainUnit, and any other value selects OrderLine.
             _SmSetting.ItemUnitSet = (short)rgItemUnitSet.EditValue == 0 ? ItemUnitSet.MainUnit : ItemUnitSet.OrderLine;
         }
 
