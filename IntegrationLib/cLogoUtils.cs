@@ -221,8 +221,7 @@ namespace IntegrationLib
                             " WHERE CODE LIKE '" + SqlText(smSettings.CUSTOMERSTARTCODE) + "%' and EMAILADDR='" +
                             SqlText(customer.eMail) + "'";
 
-                var rt = dbModel.Database.SqlQuery<LogoCustomer>(query).FirstOrDefault();
-                return rt;
+                return dbModel.Database.SqlQuery<LogoCustomer>(query).FirstOrDefault();
             }
             catch (Exception ex)
             {
@@ -272,11 +271,11 @@ namespace IntegrationLib
         /// Maps the code that getValue(157) returns to an edition name. Unknown codes, and -1 from
         /// a failed connection, give an empty string.
         /// </summary>
-        public static string LogoItemType(int companyNr,ref string __errorMessage)
+        public static string LogoItemType(int companyNr,ref string errorMessage)
         {
 
             string rt = string.Empty;
-            switch (getValue(companyNr,157,ref __errorMessage))
+            switch (getValue(companyNr,157,ref errorMessage))
             {
                 case 11:
                     rt = "GO";                   
@@ -418,8 +417,7 @@ namespace IntegrationLib
 
 
 
-                var unitSetList = dbModel.Database.SqlQuery<LogoBirimSeti>(query).ToList();
-                return unitSetList;
+                return dbModel.Database.SqlQuery<LogoBirimSeti>(query).ToList();
 
             }
 
@@ -438,9 +436,7 @@ namespace IntegrationLib
                             TableNameWithFirm(companyNr, "SRVCARD") + " TBL WITH(NOLOCK) INNER JOIN " +
                             TableNameWithFirm(companyNr, "UNITSETL") + " BIRIM ON BIRIM.UNITSETREF = TBL.UNITSETREF WHERE TBL.CODE = '" + SqlText(itemCode) + "' AND TBL.ACTIVE = 0 AND BIRIM.MAINUNIT = 1 AND BIRIM.LINENR = 1";
 
-            string order_Warehouse = LogoExecuteScalar(query);
-
-            return order_Warehouse;
+            return LogoExecuteScalar(query);
 
         }
 
@@ -455,9 +451,7 @@ namespace IntegrationLib
             var query = "SELECT WIDTH FROM " +
                             TableNameWithFirm(companyNr, "ITMUNITA") +"  WHERE ITEMREF=" + itemREF.ToString();
 
-            string order_Warehouse = LogoExecuteScalar(query);
-
-            return order_Warehouse;
+            return LogoExecuteScalar(query);
 
         }
 
@@ -467,9 +461,7 @@ namespace IntegrationLib
             var query = "SELECT LENGTH FROM " +
                             TableNameWithFirm(companyNr, "ITMUNITA") + "  WHERE ITEMREF=" + itemREF.ToString();
 
-            string order_Warehouse = LogoExecuteScalar(query);
-
-            return order_Warehouse;
+            return LogoExecuteScalar(query);
 
         }
 
@@ -479,9 +471,7 @@ namespace IntegrationLib
             var query = "SELECT HEIGHT FROM " +
                             TableNameWithFirm(companyNr, "ITMUNITA") + "  WHERE ITEMREF=" + itemREF.ToString();
 
-            string order_Warehouse = LogoExecuteScalar(query);
-
-            return order_Warehouse;
+            return LogoExecuteScalar(query);
 
         }
 
@@ -492,9 +482,7 @@ namespace IntegrationLib
             var query = "SELECT AREA FROM " +
                             TableNameWithFirm(companyNr, "ITMUNITA") + "  WHERE ITEMREF=" + itemREF.ToString();
 
-            string order_Warehouse = LogoExecuteScalar(query);
-
-            return order_Warehouse;
+            return LogoExecuteScalar(query);
 
         }
 
@@ -504,9 +492,7 @@ namespace IntegrationLib
             var query = "SELECT VOLUME_ FROM " +
                             TableNameWithFirm(companyNr, "ITMUNITA") + "  WHERE ITEMREF=" + itemREF.ToString();
 
-            string order_Warehouse = LogoExecuteScalar(query);
-
-            return order_Warehouse;
+            return LogoExecuteScalar(query);
 
         }
 
@@ -516,9 +502,7 @@ namespace IntegrationLib
             var query = "SELECT WEIGHT FROM " +
                             TableNameWithFirm(companyNr, "ITMUNITA") + "  WHERE ITEMREF=" + itemREF.ToString();
 
-            string order_Warehouse = LogoExecuteScalar(query);
-
-            return order_Warehouse;
+            return LogoExecuteScalar(query);
 
         }
 
@@ -528,9 +512,7 @@ namespace IntegrationLib
             var query = "SELECT GROSSVOLUME FROM " +
                              TableNameWithFirm(companyNr, "ITMUNITA") + "  WHERE ITEMREF=" + itemREF.ToString();
 
-            string order_Warehouse = LogoExecuteScalar(query);
-
-            return order_Warehouse;
+            return LogoExecuteScalar(query);
 
         }
 
@@ -540,9 +522,7 @@ namespace IntegrationLib
             var query = "SELECT GROSSWEIGHT FROM " +
                              TableNameWithFirm(companyNr, "ITMUNITA") + "  WHERE ITEMREF=" + itemREF.ToString();
 
-            string order_Warehouse = LogoExecuteScalar(query);
-   
-            return order_Warehouse;
+            return LogoExecuteScalar(query);
 
         }
 
@@ -552,24 +532,19 @@ namespace IntegrationLib
         /// </summary>
         public static int GetUnitREF(string companyNr, string itemCode)
         {
-            int order_WarehouseINT = 0;
             var query = " SELECT BIRIM.LOGICALREF FROM " +
                    TableNameWithFirm(companyNr, "ITEMS") + " TBL WITH(NOLOCK) INNER JOIN " +
                    TableNameWithFirm(companyNr, "UNITSETL") + " BIRIM ON BIRIM.UNITSETREF = TBL.UNITSETREF WHERE TBL.CODE = '" + SqlText(itemCode) + "' AND TBL.ACTIVE = 0 AND BIRIM.MAINUNIT = 1 AND BIRIM.LINENR = 1";
 
-            order_WarehouseINT = Helper.StrToInt(LogoExecuteScalar(query));
-
-            return order_WarehouseINT;
+            return Helper.StrToInt(LogoExecuteScalar(query));
 
         }
 
         public static string GetVat(string companyNr, string itemCode)
         {
 
-            string rt = LogoExecuteScalar("Select SELLPRVAT From " +
+            return LogoExecuteScalar("Select SELLPRVAT From " +
                 TableNameWithFirm(companyNr, "ITEMS") + " WHERE CODE='" + SqlText(itemCode) + "'");
-
-            return rt;
         }
 
         /// <summary>
@@ -619,10 +594,8 @@ namespace IntegrationLib
         public static string GetVatSRVCARD(string companyNr, string itemCode)
         {
 
-            string rt = LogoExecuteScalar("Select VAT From " +
+            return LogoExecuteScalar("Select VAT From " +
             TableNameWithFirm(companyNr, "SRVCARD") + " WHERE CODE='" + SqlText(itemCode) + "'");
-
-            return rt;
         }
 
         /// <summary>
@@ -652,9 +625,7 @@ namespace IntegrationLib
 
 
 
-                int str = Helper.ObjToInt(LogoExecuteScalar(query));
-
-                return str;
+                return Helper.ObjToInt(LogoExecuteScalar(query));
 
             }
             catch
@@ -756,9 +727,7 @@ namespace IntegrationLib
                 Password = Helper.DbPassword
             };
 
-            string conn = sbuilder.ConnectionString;
-
-            return conn;
+            return sbuilder.ConnectionString;
         }
 
         /// <summary>
@@ -831,80 +800,80 @@ namespace IntegrationLib
         public static string NextCode(string Code)
         {
 
-            byte[] array = Encoding.UTF8.GetBytes(Code.ToUpper());
-            int num = array.Length;
-            bool flag = true;
-            bool flag2 = true;
+            byte[] bytes = Encoding.UTF8.GetBytes(Code.ToUpper());
+            int length = bytes.Length;
+            bool leadingZ = true;
+            bool allNines = true;
 
             // Checks whether every character before the last is 'Z'.
-            for (int i = 0; i < num - 1; i++)
+            for (int i = 0; i < length - 1; i++)
             {
-                if (array[i] != 90)
+                if (bytes[i] != 90)
                 {
-                    flag = false;
+                    leadingZ = false;
                     break;
                 }
             }
 
             // In that case a final '9' is set to '@', one below 'A', so the increment below turns
             // "Z9" into "ZA" instead of carrying.
-            if (flag && array[num - 1] == 57)
+            if (leadingZ && bytes[length - 1] == 57)
             {
-                array[num - 1] = 64;
+                bytes[length - 1] = 64;
             }
 
             // A code made only of '9's is handled next.
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < length; i++)
             {
-                if (array[i] != 57)
+                if (bytes[i] != 57)
                 {
-                    flag2 = false;
+                    allNines = false;
                     break;
                 }
             }
 
             // All nines restart the sequence at a letter. The last character becomes '/', one
             // below '0', so "999" becomes "A0/" and then "A00" after the increment.
-            if (flag2)
+            if (allNines)
             {
-                array[num - 1] = 47;
-                array[0] = 65;
+                bytes[length - 1] = 47;
+                bytes[0] = 65;
 
-               for (int i = 1; i < num - 1; i++)
+               for (int i = 1; i < length - 1; i++)
                 {
-                    array[i] = 48;
+                    bytes[i] = 48;
                 }
             }
 
             // Only the last character is incremented directly. Each pass handles an overflow past
             // '9' (':') or 'Z' ('['), wraps it and carries one position left. A carry out of the
             // first character is dropped.
-            for (int i = num; i > 0; i--)
+            for (int i = length; i > 0; i--)
             {
-                if (i - num == 0)
+                if (i - length == 0)
                 {
-                    array[i - 1]++;
+                    bytes[i - 1]++;
                 }
 
-                if (array[i - 1] == 58)
+                if (bytes[i - 1] == 58)
                 {
-                    array[i - 1] = 48;
+                    bytes[i - 1] = 48;
                     if (i - 2 == -1)
                     {
                         break;
                     }
 
-                    array[i - 2] += 1;
+                    bytes[i - 2] += 1;
                 }
-                else if (array[i - 1] == 91)
+                else if (bytes[i - 1] == 91)
                 {
-                    array[i - 1] = 65;
+                    bytes[i - 1] = 65;
                     if (i - 2 == -1)
                     {
                         break;
                     }
 
-                    array[i - 2] += 1;
+                    bytes[i - 2] += 1;
                 }
                 else
                 {
@@ -914,9 +883,7 @@ namespace IntegrationLib
 
             // Only ASCII is handled correctly. Multi-byte UTF-8 characters are incremented byte by
             // byte.
-            Code = Encoding.UTF8.GetString(array);
-
-            return Code;
+            return Encoding.UTF8.GetString(bytes);
 
         }
 
@@ -1000,9 +967,7 @@ namespace IntegrationLib
                 }
                 // EDATE is matched on the date part only, formatted yyyy-MM-dd.
                 query = "SELECT "+ rates + " FROM [" + Helper.LogoDbName + "].[dbo]."+exchtable+" WHERE [CRTYPE]="+curr.ToString()+" AND [EDATE]='"+date.ToString("yyyy-MM-dd")+"'";
-                double currVal= Helper.ObjToDouble(cLogoUtils.LogoExecuteScalar(query));
-              
-                return currVal;  
+                return Helper.ObjToDouble(cLogoUtils.LogoExecuteScalar(query));
 
             }
             catch (Exception ex)
