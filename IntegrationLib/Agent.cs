@@ -99,7 +99,7 @@ namespace IntegrationLib
             try
             {
                 Helper.AddLogger.Info("WS_startService");
-                if (CheckStatus() == (int) 1) { Ws.Stop(); MyTimer?.Stop(); }
+                if (CheckStatus() == 1) { Ws.Stop(); MyTimer?.Stop(); }
                 Ws = new WebServer(SendResponse, "http://*:" + Helper.ServicePort + "/");
                 Ws.Run();
                 Helper.AddLogger.Info("_ws.Run(); OK");
@@ -110,7 +110,7 @@ namespace IntegrationLib
                 MyTimer = new Timer
                 {
                     Enabled = true,
-                    Interval = Helper.ObjToInt(1000 * val) * 60,
+                    Interval = 1000 * val * 60,
                     AutoReset = true
                 };
                 MyTimer.AutoReset = true;

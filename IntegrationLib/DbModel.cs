@@ -44,10 +44,7 @@ namespace IntegrationLib
             }
 
             // The dates are set before base.SaveChanges so they are written in the same save.
-            var retVal = base.SaveChanges();
-
-
-            return retVal;
+            return base.SaveChanges();
         }
     
 
