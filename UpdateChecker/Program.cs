@@ -138,7 +138,7 @@ namespace UpdateChecker
 
                     if (args.IsUpdateAvailable)
                     {
-                        AddNLog.Debug($@"There is new version " + args.CurrentVersion + " available");
+                        AddNLog.Debug("There is new version " + args.CurrentVersion + " available");
                         KillProcess();
 
                         if (AutoUpdater.DownloadUpdate(args))
@@ -148,8 +148,7 @@ namespace UpdateChecker
                     }
                     else
                     {
-                        var NoUpdate = "No update available";
-                        AddNLog.Debug(NoUpdate);
+                        AddNLog.Debug("No update available");
                         var serviceStatus = GetServiceStatus();
                         AddNLog.Debug("Windows Service Status: " + serviceStatus);
 
@@ -162,7 +161,7 @@ namespace UpdateChecker
                 }
                 else
                 {
-                    AddNLog.Debug(@"Update check failed");
+                    AddNLog.Debug("Update check failed");
                 }
             }
             catch (Exception ex)
