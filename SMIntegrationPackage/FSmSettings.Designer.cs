@@ -723,7 +723,7 @@ namespace SMIntegrationPackage
             this.chckCustomerMatch.CheckedChanged += new System.EventHandler(this.chckCustomerMatchStatus_CheckedChanged);
             this.chckCustExtFlag1.CheckedChanged += new System.EventHandler(this.chckCustExtFlag1_CheckedChanged);
             this.chckCustExtFlag2.CheckedChanged += new System.EventHandler(this.chckCustExtFlag2_CheckedChanged);
-            this.rbgCustomerGlCodeType.SelectedIndexChanged += new System.EventHandler(this.RadioGroup3_SelectedIndexChanged);
+            this.rbgCustomerGlCodeType.SelectedIndexChanged += new System.EventHandler(this.RbgCustomerGlCodeType_SelectedIndexChanged);
             this.chckLogoPostOrderDetails.CheckedChanged += new System.EventHandler(this.ChckLogoPostOrderDetails_CheckedChanged);
             this.cmbChckNotes1.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.CmbChckNotes1_ButtonClick);
             this.cmbChckNotes2.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.CmbChckNotes2_ButtonClick);

@@ -327,7 +327,7 @@ namespace SMIntegrationPackage
         /// </summary>
         private void cmbTransferType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (cmbTransferType.SelectedIndex == 1)
+            if (cmbTransferType.SelectedIndex == (int)LogoPostType.Fatura)
             {
                 // INVOICETYPE 8 selects the second radio option; every other value selects the
                 // first.
@@ -338,7 +338,7 @@ namespace SMIntegrationPackage
 
                 locINVOICETYPE.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
             }
-            else if (cmbTransferType.SelectedIndex == 0)
+            else if (cmbTransferType.SelectedIndex == (int)LogoPostType.Siparis)
                 locINVOICETYPE.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
         }
 

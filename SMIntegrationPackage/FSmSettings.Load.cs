@@ -26,7 +26,7 @@ namespace SMIntegrationPackage
             {
                 // Default used when the selected text matches no description.
                 _SmSetting.ParaBirimiGenel = ParaBirimiGenel.USD;
-                foreach (ParaBirimiGenel item in Enum.GetValues(typeof(ParaBirimiGenel)).Cast<ParaBirimiGenel>().ToList())
+                foreach (ParaBirimiGenel item in Enum.GetValues(typeof(ParaBirimiGenel)))
                     if (item.GetDescription() == cmb.SelectedItem?.ToString())
                         _SmSetting.ParaBirimiGenel = item;
             }
@@ -34,7 +34,7 @@ namespace SMIntegrationPackage
             {
                 // Default used when the selected text matches no description.
                 _SmSetting.ParaBirimiSatir = ParaBirimiSatir.GenelParaBirimi;
-                foreach (ParaBirimiSatir item in Enum.GetValues(typeof(ParaBirimiSatir)).Cast<ParaBirimiSatir>().ToList())
+                foreach (ParaBirimiSatir item in Enum.GetValues(typeof(ParaBirimiSatir)))
                     if (item.GetDescription() == cmb.SelectedItem?.ToString())
                         _SmSetting.ParaBirimiSatir = item;
             }
@@ -42,7 +42,7 @@ namespace SMIntegrationPackage
             {
                 // Default used when the selected text matches no description.
                 _SmSetting.OrderStatus = OrderStatus.Confirmed;
-                foreach (OrderStatus item in Enum.GetValues(typeof(OrderStatus)).Cast<OrderStatus>().ToList())
+                foreach (OrderStatus item in Enum.GetValues(typeof(OrderStatus)))
                     if (item.GetDescription() == cmb.SelectedItem?.ToString())
                         _SmSetting.OrderStatus = item;
             }
@@ -187,7 +187,7 @@ namespace SMIntegrationPackage
             }
             // The combo's item order must match the enum's numeric values, since the value is used
             // directly as the index.
-            cmbTransferType.SelectedIndex = (int)_SmSetting.LOGO_POST_TYPE;
+            cmbTransferType.SelectedIndex = _SmSetting.LOGO_POST_TYPE;
 
             txtSrvPayCode.Text = _SmSetting.SRVPAY_PRICE_CODE;
             txtSrvCode.Text = _SmSetting.SRVCARD_CODE;
@@ -231,7 +231,7 @@ namespace SMIntegrationPackage
         {
             chckTorbaCariStatus.Checked = _SmSetting.LogoTorbaCariStatus;
             leTorbaCari.EditValue = _SmSetting.LogoTorbaCariCode;
-            cmbTorbaCariSevkAdresi.SelectedIndex = (int)_SmSetting.SHIPINFO_TYPE;
+            cmbTorbaCariSevkAdresi.SelectedIndex = _SmSetting.SHIPINFO_TYPE;
 
             txtCustStartCode.Text = _SmSetting.CUSTOMERSTARTCODE;
             txtCustNo.Text = _SmSetting.CUSTOMERCODENEXTNUMBER;
@@ -285,7 +285,7 @@ namespace SMIntegrationPackage
             chckLogoPostOrderDetails.Checked = _SmSetting.LOGO_ORDER_POST_DETAIL;
             // The combo's item order must match the enum's numeric values, since the value is used
             // directly as the index.
-            cmbGonderimSekli.SelectedIndex = (int)_SmSetting.EARCHIVE_SEND_MODE;
+            cmbGonderimSekli.SelectedIndex = _SmSetting.EARCHIVE_SEND_MODE;
             cmbOdemeSekli.SelectedIndex = _SmSetting.OdemeSekli;
             txtOdemeAracisi.Text = _SmSetting.OdemeAracısı;
             chckInsteadOfDispatch.Checked = _SmSetting.IrsaliyeYerineGecer;

@@ -15,7 +15,7 @@ namespace SMIntegrationPackage
 {
     public partial class FSmSettings : XtraForm
     {
-        private void EslestimeSave()
+        private void EslestirmeSave()
         {
             using (DbModel db = new DbModel())
             {
@@ -214,7 +214,7 @@ namespace SMIntegrationPackage
             _SmSetting.Limit = (ObjToInt(txtLimit.Text) == 0) ? 100 : ObjToInt(txtLimit.Text);
             // A date of DateTime.MinValue means the editor holds no date. In that case the value
             // comes from a freshly constructed SMSanalMagazaSetting, so its default applies.
-            _SmSetting.SmDateFilter = (deDateFilter.DateTime.Date == System.DateTime.MinValue) ? new SMSanalMagazaSetting().SmDateFilter : (System.DateTime?)deDateFilter.DateTime.Date;
+            _SmSetting.SmDateFilter = (deDateFilter.DateTime.Date == System.DateTime.MinValue) ? new SMSanalMagazaSetting().SmDateFilter : deDateFilter.DateTime.Date;
             _SmSetting.StopGetOrdersFromWeb = chckStopGetOrdersFromWeb.Checked;
             _SmSetting.StopTransferProcesses = chckStopTransferProcesses.Checked;
         }
@@ -304,7 +304,7 @@ namespace SMIntegrationPackage
         {
             // The field matches are written to the database here through their own context. They
             // are committed before the main save, even if that save later fails.
-            EslestimeSave();
+            EslestirmeSave();
             _SmSetting.AmbarSirasiKontrolu = chckWarehouseTransferInOrder.Checked;
             // SortedNumbers runs before the list is handed to the setting, so the setting receives
             // the list as SortedNumbers leaves it.
@@ -466,7 +466,7 @@ namespace SMIntegrationPackage
             CariKontrolleri();
         }
 
-        private void RadioGroup3_SelectedIndexChanged(object sender, EventArgs e)
+        private void RbgCustomerGlCodeType_SelectedIndexChanged(object sender, EventArgs e)
         {
             CariMuhasebeHesKontrolleri();
         }

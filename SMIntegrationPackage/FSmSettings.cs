@@ -365,7 +365,7 @@ namespace SMIntegrationPackage {
             backstageViewControl1.SelectedTab = backstageViewTabItem1;
             LoadMatchParameters();
             LoadCurselValues();
-            LoadTransferTypes();
+            LoadOrderStatuses();
         }
 
        
@@ -428,11 +428,11 @@ namespace SMIntegrationPackage {
         }
 
         /// <summary>
-        /// Despite the method's name, this fills the order-status list from OrderStatus. The
-        /// transfer-type list is filled in the constructor from LogoPostType. Only description
+        /// Fills the order-status list from OrderStatus. The transfer-type list is filled in the
+        /// constructor from LogoPostType. Only description
         /// strings are stored, so the same text-matching rule as for the currency lists applies.
         /// </summary>
-        void LoadTransferTypes() {
+        void LoadOrderStatuses() {
             foreach (OrderStatus p in Enum.GetValues(typeof(OrderStatus)))
                 cmbOrderStatus.Properties.Items.Add(p.GetDescription());
         }
@@ -462,7 +462,7 @@ namespace SMIntegrationPackage {
 
         /// <summary>
         /// Same matching rules for cmbOrderStatus. The list must already hold OrderStatus
-        /// descriptions, so this only works after LoadTransferTypes has run, which the constructor
+        /// descriptions, so this only works after LoadOrderStatuses has run, which the constructor
         /// does.
         /// </summary>
         void SetSelectedValue(OrderStatus _value) {
