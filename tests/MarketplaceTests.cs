@@ -121,8 +121,8 @@ namespace SMIntegration.Tests
                 var setting = db.SMSanalMagazaSettings.Single(p => p.SanalMagazaId == _store);
                 setting.FirmaId = firm.Id;
                 setting.LogoTorbaCariStatus = true;
-                setting.LogoTorbaCariCode = "T7.TORBA";
-                setting.SRVCARD_CODE = "T7-YOK"; // no such card: 10001, with a shipping charge, is refused
+                setting.LogoTorbaCariCode = "TEST.TORBA";
+                setting.SRVCARD_CODE = "TEST-YOK"; // no such card: 10001, with a shipping charge, is refused
                 setting.PayPlanKrediKarti = "PP.KK";
                 setting.PayPlanHavale = "PP.HV";
                 db.SaveChanges();
