@@ -234,15 +234,15 @@ namespace IntegrationLib
         /// Reads one value through the Logo Objects session, connecting first if needed, and
         /// returns -1 if the connection cannot be made.
         /// </summary>
-        public static int getValue(int companyNr,short value, ref string _errorMessage)
+        public static int getValue(int companyNr,short value, ref string errorMessage)
         {
             int rt = -1;
             try
             {
                 
                 // Short-circuit: Connect is called only when no session exists. If it fails, its
-                // message is left in _errorMessage.
-                if (IsConnected || Connect(companyNr, ref _errorMessage))
+                // message is left in errorMessage.
+                if (IsConnected || Connect(companyNr, ref errorMessage))
                 {
                     rt=_UnityApp.GetValue(value);
                 }
@@ -256,7 +256,7 @@ namespace IntegrationLib
             {
                 // The exception text is appended after the current rt. That is -1 unless GetValue
                 // already returned.
-                _errorMessage ="Logo hata numarası " + rt.ToString() + ex.ToString();
+                errorMessage ="Logo hata numarası " + rt.ToString() + ex.ToString();
                 return rt;
             }
             finally
