@@ -429,8 +429,8 @@ namespace SMIntegrationPackage {
 
         /// <summary>
         /// Fills the order-status list from OrderStatus. The transfer-type list is filled in the
-        /// constructor from LogoPostType. Only description
-        /// strings are stored, so the same text-matching rule as for the currency lists applies.
+        /// constructor from LogoPostType. Only description strings are stored, so the same
+        /// text-matching rule as for the currency lists applies.
         /// </summary>
         void LoadOrderStatuses() {
             foreach (OrderStatus p in Enum.GetValues(typeof(OrderStatus)))
